@@ -240,6 +240,7 @@ namespace Valtetra {
 			this.GFSW_Fusenshi.SynchronizingObject = this;
 			//イベント
 			this.GFSW_Fusenshi.Changed += new System.IO.FileSystemEventHandler(this.Create_FileSystemWatcher);
+			this.GFSW_Fusenshi.Created += new System.IO.FileSystemEventHandler(this.Create_FileSystemWatcher);
 
 			//====================================================
 			//	Windows メモ帳＋付箋紙 フォーム
@@ -692,7 +693,8 @@ namespace Valtetra {
 	#endregion
 
 		/// <summary>
-		/// Raised for LastWrite changes to the hand-off file in DataPath or any subfolder, on the
+		/// Raised when the hand-off file in DataPath or any subfolder is created (Mono's polling
+		/// watcher reports a new file only so) or written, on the
 		/// UI thread through SynchronizingObject. One save can raise several events; each one runs
 		/// Cooperation.
 		/// </summary>
