@@ -297,7 +297,8 @@ namespace Valtetra
 				// メッセージオーバーロードなし。この例外はやや致命的である。
 				throw AE;
 			}
-			MO.Fusenshi.Show();
+			// A note hidden by its own thread is shown there; one never shown yet is shown here.
+			if(MO.Fusenshi.InvokeRequired) MO.Fusenshi.Invoke(new MethodInvoker(MO.Fusenshi.Show)); else MO.Fusenshi.Show();
 
 			// iniファイルへ再度記載。
 			InsertFusenKey(MO.Fusenshi.Key, MO.Fusenshi.FilePathName, 0);
@@ -496,6 +497,8 @@ namespace Valtetra
 
 			// 付箋出力には別スレッドが必要。
 			Trd = new Thread(new ThreadStart(Form.StartForm));
+			// A note's thread ends with the program, also one whose window Mono kept open.
+			Trd.IsBackground = true;
 			// The thread is started before the note is registered. If the add then fails, the note
 			// window stays open but is not tracked in Show.
 			Trd.Start();
@@ -544,6 +547,7 @@ namespace Valtetra
 
 			// 付箋出力には別スレッドが必要。
 			Trd = new Thread(new ThreadStart(Form.StartForm));
+			Trd.IsBackground = true;
 
 			// 八つ場付箋紙をリストへ登録。
 			try
@@ -697,7 +701,9 @@ namespace Valtetra
 				// 「付箋紙を全て隠す」動作を実行。数だけ反復。
 				while(enu.MoveNext())
 				{
-					((Form)ShowManager.GetObject((string)enu.Current).Fusenshi).Hide();
+					// Each note is hidden on its own thread, which owns its window.
+					Form F = ShowManager.GetObject((string)enu.Current).Fusenshi;
+					if(F.InvokeRequired) F.Invoke(new MethodInvoker(F.Hide)); else F.Hide();
 				}
 
 			// 文言を「付箋紙を表示」に変更。
@@ -708,7 +714,8 @@ namespace Valtetra
 				// 「付箋紙を表示」動作を実行。数だけ反復。
 				while(enu.MoveNext())
 				{
-					((Form)ShowManager.GetObject((string)enu.Current).Fusenshi).Show();
+					Form F = ShowManager.GetObject((string)enu.Current).Fusenshi;
+					if(F.InvokeRequired) F.Invoke(new MethodInvoker(F.Show)); else F.Show();
 				}
 
 			// 文言を「付箋紙を隠す」に変更。
