@@ -1234,9 +1234,9 @@ namespace PlainMemo
 				}
 				// 保存完了後の処理を呼び出す（保存後の処理は関数の外側に実装する）
 				AfterSave();
-				// The title is rebuilt from its first seven characters plus the new path. This
+				// The title is rebuilt from its "Valtetra[ " prefix plus the new path. This
 				// drops any read-only mark or '*' that followed the old path.
-				this.Text = this.Text.Substring( 0 , 7 ) + FilePathName;
+				this.Text = this.Text.Substring( 0 , 10 ) + FilePathName;
 			}
 		}
 		/// <summary>
@@ -1694,7 +1694,7 @@ namespace PlainMemo
 				{
 					// The new instance gets edit mode "0" and the quoted path. A non-empty edit
 					// mode makes AddPlugIn hand the add-in the Exit handler rather than AfterSave.
-					Process.Start( GMIT_Info.ToolPath + ".\\PlainMemo.exe" , "0 \"" + istr_FileName[0] + "\"" );
+					Process.Start( GMIT_Info.ToolPath + "\\PlainMemo.exe" , "0 \"" + istr_FileName[0] + "\"" );
 				}
 			}
 		}
