@@ -64,8 +64,11 @@ namespace comPrn
 				// ドキュメント名を指定（サブフォルダー名を除く）
 				GSDC_SetDoc.DocumentName = istr_FilePath;
 
-				// 印刷ダイアログの表示
-				GDLG_Print.ShowDialog(iw32_Parent);
+				// 印刷ダイアログの表示、OKなら印刷
+				if(DialogResult.OK == GDLG_Print.ShowDialog(iw32_Parent))
+				{
+					GSDC_SetDoc.PrintDocumentObj.Print();
+				}
 			}
 			//	印刷メッセージの表示
 			else
