@@ -39,6 +39,9 @@ namespace Suite.Tests
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
 			if (!thread.Join(seconds * 1000)) throw new TimeoutException("GUI test hung");
+			// Finalizers of the test's tray icons run now, while Mono's X connection is still open.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			if (StepError != null) error = StepError;
 			if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
 		}
