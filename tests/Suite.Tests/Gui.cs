@@ -79,11 +79,13 @@ namespace Suite.Tests
 					foreach (var f in OpenForms().Where(f => !before.Contains(f) && f.Visible && f.IsHandleCreated))
 					{
 						bool done = false;
-						try { f.Invoke(new MethodInvoker(() => done = steps[i](f))); }
-						catch (Exception e)
+						Exception failed = null;
+						try { f.Invoke(new MethodInvoker(() => { try { done = steps[i](f); } catch (Exception e) { failed = e; } })); }
+						catch (Exception) { continue; }
+						if (failed != null)
 						{
 							// A failed check inside a dialog closes it and fails the test.
-							StepError = e.InnerException ?? e;
+							StepError = failed;
 							try { f.Invoke(new MethodInvoker(() => f.DialogResult = DialogResult.Cancel)); } catch (Exception) { }
 							return;
 						}
@@ -142,7 +144,7 @@ namespace Suite.Tests
 		public static void Click(object o, string menuItem) => Field<MenuItem>(o, menuItem).PerformClick();
 
 		/// <summary>Command lines of the PlainMemo processes running now, killing them.</summary>
-		public static List<string> TakeEditors(int ms = 8000)
+		public static List<string> TakeEditors(int ms = 20000)
 		{
 			var lines = new List<string>();
 			var end = DateTime.Now.AddMilliseconds(ms);

@@ -39,6 +39,7 @@ namespace Suite.Tests
 		{
 			Gui.Answer(f =>
 			{
+				if (f != Gui.Field<Form>(dialog, "form")) return false;
 				Gui.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
 				Gui.Field<Button>(dialog, "openSaveButton").PerformClick();
 				return true;
@@ -195,7 +196,7 @@ namespace Suite.Tests
 			Gui.Run(() =>
 			{
 				var e = Open();
-				Gui.Answer(f => { f.DialogResult = DialogResult.OK; return true; });
+				Gui.Answer(Gui.Close("DialogForm", DialogResult.OK));
 				Gui.Click(e, "GMNI_Page");
 				var margins = Gui.Field<comPrn.SettingDoc>(e, "GCOM_SettingDoc").PageSettingObj.Margins;
 				Assert.Equal(new Margins(508, 508, 381, 381), margins);
@@ -215,7 +216,7 @@ namespace Suite.Tests
 				Menu(e, "GEMN_Print");
 				Assert.Equal("印刷するドキュメントがありません。", Assert.Single(seen));
 				Box(e).Text = string.Join("\r\n", Enumerable.Range(1, 150).Select(i => "line " + i));
-				Gui.Answer(f => { f.DialogResult = DialogResult.OK; return true; });
+				Gui.Answer(Gui.Close("DialogForm", DialogResult.OK));
 				Menu(e, "GEMN_Print");
 				Assert.True(SpinWait.SpinUntil(() => dirs.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).Except(before).Any(), 30000), "PDF from cups-pdf");
 				Gui.Answer(Gui.Message(DialogResult.No));
@@ -234,7 +235,7 @@ namespace Suite.Tests
 				Assert.Equal("印刷するドキュメントがありません。", Assert.Single(seen));
 				Box(e).Text = "page text";
 				string opened = null;
-				Gui.Answer(f => { opened = f.GetType().Name; f.DialogResult = DialogResult.Cancel; return true; });
+				Gui.Answer(f => { if (f.GetType().Name == "MessageBoxForm") return false; opened = f.GetType().Name; f.DialogResult = DialogResult.Cancel; return true; });
 				Gui.Click(e, "GMNI_PrnView");
 				Assert.Equal("PrintPreviewDialog", opened);
 				Gui.Answer(Gui.Message(DialogResult.No));

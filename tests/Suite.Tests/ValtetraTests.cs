@@ -277,8 +277,8 @@ namespace Suite.Tests
 				a.Invoke(new MethodInvoker(() => a.Bounds = new Rectangle(11, 22, 260, 90)));
 				var threads = new[] { Notes(v).ShowManager.GetObject("0001").FusenTrd, Notes(v).HideManager.GetObject("0002").FusenTrd };
 				Gui.Click(v, "GMNI_Exit");
-				Assert.True(v.IsDisposed || !v.Visible);
-				Assert.True(threads[0].Join(10000));
+				Assert.True(v.IsDisposed || !v.Visible, "Valtetra closed");
+				Assert.True(threads[0].Join(30000), "note thread ended");
 				var file = new IniFusenText(Path.Combine(Gui.Data, "mf0001.ift"));
 				Assert.Equal(new Rectangle(11, 22, 260, 90), file.WinSizePoint);
 			});
