@@ -18,5 +18,5 @@ export MONO_IOMAP=all MONO_MANAGED_WATCHER=1
 cd tests/Suite.Tests/bin/Debug
 status=0
 xvfb-run -a -s "-screen 0 1280x1024x24" timeout 1800 mono xunit.console.exe Suite.Tests.dll -noshadow -noappdomain -parallel none | tee /tmp/suite-tests.log || status=$?
-grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*' /tmp/suite-tests.log | tail -1 | awk -F'[:,] *' '{print $2-$4-$6 " passed, " $4+$6 " failed"}'
+grep -ao 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*' /tmp/suite-tests.log | tail -1 | awk -F'[:,] *' '{print $2-$4-$6 " passed, " $4+$6 " failed"}'
 exit $status

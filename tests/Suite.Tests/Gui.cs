@@ -25,7 +25,11 @@ namespace Suite.Tests
 		{
 			foreach (var f in new[] { "mtfusen.ini", "mtedit.ini", "ValtetraCommon.dll" })
 				File.Delete(Path.Combine(Dir, f));
-			if (Directory.Exists(Data)) Directory.Delete(Data, true);
+			for (int i = 0; Directory.Exists(Data); i++)
+			{
+				try { Directory.Delete(Data, true); }
+				catch (IOException) when (i < 20) { Thread.Sleep(250); }
+			}
 		}
 
 		/// <summary>Runs the body on a UI thread of its own and fails when it passes the time.</summary>
@@ -34,7 +38,13 @@ namespace Suite.Tests
 			Clean();
 			StepError = null;
 			Exception error = null;
-			var thread = new Thread(() => { try { body(); } catch (Exception e) { error = e; } });
+			var thread = new Thread(() =>
+			{
+				try { body(); } catch (Exception e) { error = e; }
+				// A failed test still closes what it started, so no note of it lives on.
+				foreach (var form in Started.ToArray()) try { if (!form.IsDisposed) form.Close(); } catch (Exception) { }
+				Started.Clear();
+			});
 			thread.IsBackground = true;
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
@@ -64,6 +74,9 @@ namespace Suite.Tests
 		/// thread and returns true once it has dealt with it. Gives the texts of the message boxes seen.
 		/// </summary>
 		static Exception StepError;
+
+		/// <summary>Main forms a test started; closed when the test ends.</summary>
+		public static readonly List<Form> Started = new List<Form>();
 
 		public static List<string> Answer(params Func<Form, bool>[] steps)
 		{

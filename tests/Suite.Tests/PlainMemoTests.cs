@@ -158,11 +158,16 @@ namespace Suite.Tests
 				Menu(e, "GEMN_Open");
 				Assert.Equal("bee\r\n".TrimEnd(), Box(e).Text.TrimEnd());
 				Assert.EndsWith(path, e.Text);
-				var other = TextFile("c.txt", "sea");
-				Choose(Gui.Field<OpenFileDialog>(e, "GDLG_OpenFile"), other);
-				Menu(e, "GEMN_Open");
-				Assert.Contains(other, Gui.TakeEditors().Single());
 				e.Close();
+				var other = TextFile("c.txt", "sea");
+				var full = Open();
+				Box(full).Text = "not empty";
+				Choose(Gui.Field<OpenFileDialog>(full, "GDLG_OpenFile"), other);
+				Menu(full, "GEMN_Open");
+				Assert.Contains(other, Gui.TakeEditors().Single());
+				Assert.Equal("not empty", Box(full).Text);
+				Gui.Answer(Gui.Message(DialogResult.No));
+				full.Close();
 			});
 		}
 

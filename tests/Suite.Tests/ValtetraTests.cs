@@ -16,6 +16,7 @@ namespace Suite.Tests
 		internal static ValtetraForm Start()
 		{
 			var form = new ValtetraForm();
+			Gui.Started.Add(form);
 			form.Show();
 			Gui.Pump(300);
 			return form;
