@@ -16,7 +16,14 @@ lpadmin -d PDF
 dotnet build Suite.slnx -nologo -v q
 export MONO_IOMAP=all MONO_MANAGED_WATCHER=1
 cd tests/Suite.Tests/bin/Debug
-status=0
-xvfb-run -a -s "-screen 0 1280x1024x24" timeout 1800 mono xunit.console.exe Suite.Tests.dll -noshadow -noappdomain -parallel none | tee /tmp/suite-tests.log || status=$?
-grep -ao 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*' /tmp/suite-tests.log | tail -1 | awk -F'[:,] *' '{print $2-$4-$6 " passed, " $4+$6 " failed"}'
-exit $status
+log=/tmp/suite-tests.log
+# Mono may keep the runner alive after its summary (a hung UI thread): the summary decides.
+xvfb-run -a -s "-screen 0 1280x1024x24" timeout 1200 mono xunit.console.exe Suite.Tests.dll -noshadow -noappdomain -parallel none > "$log" 2>&1 &
+runner=$!
+while kill -0 $runner 2>/dev/null && ! grep -aq 'Total: [0-9]*, Errors' "$log"; do sleep 2; done
+sleep 5; pkill -f 'xunit.console.exe Suite.Tests.dll' 2>/dev/null || true
+grep -av 'SendMessage' "$log"
+summary=$(grep -ao 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*' "$log" | tail -1)
+[ -n "$summary" ] || { echo "0 passed, 1 failed"; exit 1; }
+echo "$summary" | awk -F'[:,] *' '{print $2-$4-$6 " passed, " $4+$6 " failed"}'
+echo "$summary" | grep -q 'Errors: 0, Failed: 0'
