@@ -36,6 +36,7 @@ namespace Suite.Tests
 		public static void Run(Action body, int seconds = 60)
 		{
 			Clean();
+			Generation++;
 			StepError = null;
 			Exception error = null;
 			var thread = new Thread(() =>
@@ -74,6 +75,7 @@ namespace Suite.Tests
 		/// thread and returns true once it has dealt with it. Gives the texts of the message boxes seen.
 		/// </summary>
 		static Exception StepError;
+		static int Generation;
 
 		/// <summary>Main forms a test started; closed when the test ends.</summary>
 		public static readonly List<Form> Started = new List<Form>();
@@ -82,11 +84,13 @@ namespace Suite.Tests
 		{
 			var seen = new List<string>();
 			var before = new HashSet<Form>(OpenForms());
+			var generation = Generation;
 			var t = new Thread(() =>
 			{
 				int i = 0;
 				var end = DateTime.Now.AddSeconds(30);
-				while (i < steps.Length && DateTime.Now < end)
+				// Steps left over when their test ends are dropped.
+				while (i < steps.Length && DateTime.Now < end && generation == Generation)
 				{
 					Thread.Sleep(150);
 					foreach (var f in OpenForms().Where(f => !before.Contains(f) && f.Visible && f.IsHandleCreated))
@@ -103,6 +107,8 @@ namespace Suite.Tests
 							return;
 						}
 						if (!done) continue;
+						// Mono may drop a result set while a dialog is still opening: try again then.
+						if (!SpinWait.SpinUntil(() => f.IsDisposed || !f.Visible, 3000)) continue;
 						if (f.GetType().Name == "MessageBoxForm") lock (seen) seen.Add(Field<string>(f, "msgbox_text"));
 						before.Add(f);
 						i++;

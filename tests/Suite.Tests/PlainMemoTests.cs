@@ -86,8 +86,8 @@ namespace Suite.Tests
 					&& int.TryParse(Gui.Ini("mtedit.ini", "Info", "WindowX"), out x) && int.TryParse(Gui.Ini("mtedit.ini", "Info", "WindowY"), out y), 20000));
 				Thread.Sleep(2000);
 				second = Process.Start(start);
-				Assert.True(SpinWait.SpinUntil(() => Gui.Ini("mtedit.ini", "Info", "WindowX") == (x + 20).ToString(), 20000));
-				Assert.Equal((y + 20).ToString(), Gui.Ini("mtedit.ini", "Info", "WindowY"));
+				Assert.True(SpinWait.SpinUntil(() => Gui.Ini("mtedit.ini", "Info", "WindowX") == (x + 20).ToString()
+					&& Gui.Ini("mtedit.ini", "Info", "WindowY") == (y + 20).ToString(), 20000));
 			}
 			finally
 			{
