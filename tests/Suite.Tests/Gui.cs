@@ -88,6 +88,7 @@ namespace Suite.Tests
 			var t = new Thread(() =>
 			{
 				int i = 0;
+				var noted = new HashSet<Form>();
 				var end = DateTime.Now.AddSeconds(30);
 				// Steps left over when their test ends are dropped.
 				while (i < steps.Length && DateTime.Now < end && generation == Generation)
@@ -107,9 +108,13 @@ namespace Suite.Tests
 							return;
 						}
 						if (!done) continue;
+						if (f.GetType().Name == "MessageBoxForm" && !noted.Contains(f))
+						{
+							noted.Add(f);
+							lock (seen) seen.Add(Field<string>(f, "msgbox_text"));
+						}
 						// Mono may drop a result set while a dialog is still opening: try again then.
 						if (!SpinWait.SpinUntil(() => f.IsDisposed || !f.Visible, 3000)) continue;
-						if (f.GetType().Name == "MessageBoxForm") lock (seen) seen.Add(Field<string>(f, "msgbox_text"));
 						before.Add(f);
 						i++;
 						break;

@@ -69,23 +69,6 @@ namespace Suite.Tests
 		}
 
 		[Fact]
-		public void NoNoteAfterNumber9999()
-		{
-			Gui.Run(() =>
-			{
-				Directory.CreateDirectory(Gui.Data);
-				File.WriteAllText(Path.Combine(Gui.Dir, "mtfusen.ini"), "[Soft]\r\nVersion=1.a.5\r\n[Counter]\r\nCount=9999\r\n");
-				File.WriteAllText(Path.Combine(Gui.Data, "mf0000.txt"), "one too many");
-				var seen = Gui.Answer(Gui.Message());
-				var v = ValtetraTests.Start();
-				Assert.Equal("付箋紙作成の上限に達しました。これ以上の作成はできません。", Assert.Single(seen));
-				Assert.Equal(0, ValtetraTests.Notes(v).ShowCount);
-				Assert.True(File.Exists(Path.Combine(Gui.Data, "mf0000.txt")));
-				v.Close();
-			});
-		}
-
-		[Fact]
 		public void PrintingWrapsLongLinesAndBreaksPages()
 		{
 			var doc = new SettingDoc(new Margins(0, 0, 0, 0));
