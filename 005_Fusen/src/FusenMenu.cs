@@ -175,7 +175,7 @@ namespace Fusen
 			try {
 				// The file path is quoted so paths with spaces reach the editor as one argument;
 				// the note then reloads through its file watcher when the editor saves.
-				Process.Start(RimFilePath + "\\PlainMemo.exe", "FusenEdit \"" + ParentForm.FilePathName + "\"");
+				Process.Start(Path.Combine(RimFilePath, "PlainMemo.exe"), "FusenEdit \"" + ParentForm.FilePathName + "\"");
 			}
 			catch ( System.ComponentModel.Win32Exception e1 ) {
 				MessageBox.Show("PlainMemoのオープンエラーです。起動処理を中止します。\r\n詳細：" + e1.Message, "Valtetra",

@@ -167,25 +167,34 @@ namespace Suite.Tests
 
 		public static void Click(object o, string menuItem) => Field<MenuItem>(o, menuItem).PerformClick();
 
-		/// <summary>Command lines of the PlainMemo processes running now, killing them.</summary>
-		public static List<string> TakeEditors(int ms = 20000)
+		/// <summary>
+		/// Runs the step that starts PlainMemo, waits for the started editor's window (one more
+		/// visible window named "Valtetra[ …": an editor that cannot run shows none), and gives the
+		/// command lines of the PlainMemo processes running then, killing them.
+		/// </summary>
+		public static List<string> TakeEditors(Action start)
 		{
+			var before = EditorWindows();
+			start();
+			Xunit.Assert.True(WaitFor(() => EditorWindows() > before, 30000), "the started PlainMemo shows its window");
 			var lines = new List<string>();
-			var end = DateTime.Now.AddMilliseconds(ms);
-			do
+			foreach (var p in Directory.GetDirectories("/proc").Where(d => char.IsDigit(Path.GetFileName(d)[0])))
 			{
-				foreach (var p in Directory.GetDirectories("/proc").Where(d => char.IsDigit(Path.GetFileName(d)[0])))
-				{
-					string cmd;
-					try { cmd = File.ReadAllText(Path.Combine(p, "cmdline")).Replace('\0', ' ').Trim(); } catch (Exception) { continue; }
-					if (!cmd.Contains("PlainMemo.exe")) continue;
-					lines.Add(cmd.Substring(cmd.IndexOf("PlainMemo.exe") + "PlainMemo.exe".Length).Trim());
-					try { Process.GetProcessById(int.Parse(Path.GetFileName(p))).Kill(); } catch (Exception) { }
-				}
-				if (lines.Count > 0) break;
-				Thread.Sleep(200);
-			} while (DateTime.Now < end);
+				string cmd;
+				try { cmd = File.ReadAllText(Path.Combine(p, "cmdline")).Replace('\0', ' ').Trim(); } catch (Exception) { continue; }
+				if (!cmd.Contains(Dir) || !cmd.Contains("PlainMemo.exe")) continue;
+				lines.Add(cmd.Substring(cmd.IndexOf("PlainMemo.exe") + "PlainMemo.exe".Length).Trim());
+				try { Process.GetProcessById(int.Parse(Path.GetFileName(p))).Kill(); } catch (Exception) { }
+			}
 			return lines;
+		}
+
+		static int EditorWindows()
+		{
+			var xdotool = Process.Start(new ProcessStartInfo("xdotool", "search --onlyvisible --name \"^Valtetra\\[\"") { UseShellExecute = false, RedirectStandardOutput = true });
+			var count = xdotool.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
+			xdotool.WaitForExit();
+			return count;
 		}
 
 		public static string Ini(string file, string section, string key)

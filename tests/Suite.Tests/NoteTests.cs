@@ -25,8 +25,7 @@ namespace Suite.Tests
 				var v = Start();
 				var note = NewNote(v, "before\r\n", "0001");
 				OnNote(note, () => note.Title = "memo");
-				Menu(note, "GMNI_TextEdit");
-				Assert.Contains("FusenEdit " + note.FilePathName, Gui.TakeEditors());
+				Assert.Contains("FusenEdit " + note.FilePathName, Gui.TakeEditors(() => Menu(note, "GMNI_TextEdit")));
 				// What the started editor does with those arguments.
 				var editor = new EdtForm("FusenEdit", note.FilePathName, new MemoInit(Gui.Dir));
 				editor.Show();

@@ -141,8 +141,7 @@ namespace Suite.Tests
 			Gui.Run(() =>
 			{
 				var e = Open();
-				Menu(e, "GEMN_New");
-				Assert.Equal(new[] { "" }, Gui.TakeEditors());
+				Assert.Equal(new[] { "" }, Gui.TakeEditors(() => Menu(e, "GEMN_New")));
 				e.Close();
 			});
 		}
@@ -163,8 +162,7 @@ namespace Suite.Tests
 				var full = Open();
 				Box(full).Text = "not empty";
 				Choose(Gui.Field<OpenFileDialog>(full, "GDLG_OpenFile"), other);
-				Menu(full, "GEMN_Open");
-				Assert.Contains(other, Gui.TakeEditors().Single());
+				Assert.Contains(other, Gui.TakeEditors(() => Menu(full, "GEMN_Open")).Single());
 				Assert.Equal("not empty", Box(full).Text);
 				Gui.Answer(Gui.Message(DialogResult.No));
 				full.Close();
@@ -398,8 +396,7 @@ namespace Suite.Tests
 				var drop = new DataObject(DataFormats.FileDrop, new[] { path });
 				Gui.Call(e, "FormDragDrop", e, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
 				Assert.Equal("dropped", Box(e).Text.TrimEnd());
-				Gui.Call(e, "FormDragDrop", e, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
-				Assert.Equal(new[] { "0 " + path }, Gui.TakeEditors());
+				Assert.Equal(new[] { "0 " + path }, Gui.TakeEditors(() => Gui.Call(e, "FormDragDrop", e, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link))));
 				e.Close();
 			});
 		}
@@ -417,8 +414,7 @@ namespace Suite.Tests
 				box.Select(3, 0);
 				Gui.Call(e, "ToolBarExec", e, new ToolBarButtonClickEventArgs(Gui.Field<ToolBarButton>(e, "GTBB_Past")));
 				Assert.Equal("abcab", box.Text);
-				Gui.Call(e, "ToolBarExec", e, new ToolBarButtonClickEventArgs(Gui.Field<ToolBarButton>(e, "GTBB_New")));
-				Assert.Single(Gui.TakeEditors());
+				Assert.Single(Gui.TakeEditors(() => Gui.Call(e, "ToolBarExec", e, new ToolBarButtonClickEventArgs(Gui.Field<ToolBarButton>(e, "GTBB_New")))));
 				Gui.Answer(Gui.Message(DialogResult.No));
 				e.Close();
 			});

@@ -73,8 +73,10 @@ namespace Suite.Tests
 		public void V1_SecondStartSaysAlreadyRunningAndEnds()
 		{
 			Gui.Clean();
-			// Started as the README does: through the copy of Mono named after the program.
+			// Started as the README does: through the launcher named after the program.
 			var start = new ProcessStartInfo(Path.Combine(Gui.Dir, "Valtetra"), "Valtetra.exe") { WorkingDirectory = Gui.Dir, UseShellExecute = false };
+			// An editor that an earlier Valtetra started (through its own binary) and left open is no Valtetra.
+			var editor = Process.Start(new ProcessStartInfo(start.FileName, Path.Combine(Gui.Dir, "PlainMemo.exe")) { UseShellExecute = false });
 			var first = Process.Start(start);
 			Process second = null;
 			try
@@ -91,7 +93,7 @@ namespace Suite.Tests
 			}
 			finally
 			{
-				foreach (var p in new[] { first, second }) try { p?.Kill(); } catch (Exception) { }
+				foreach (var p in new[] { editor, first, second }) try { p?.Kill(); } catch (Exception) { }
 			}
 		}
 
@@ -133,8 +135,7 @@ namespace Suite.Tests
 			Gui.Run(() =>
 			{
 				var v = Start();
-				Gui.Click(v, "GMNI_New");
-				Assert.Contains("FusenNew", Gui.TakeEditors());
+				Assert.Contains("FusenNew", Gui.TakeEditors(() => Gui.Click(v, "GMNI_New")));
 				var note = NewNote(v, "typed text\r\n", "0001");
 				Assert.Equal("mf0001.ift", Gui.Ini("mtfusen.ini", "Item0001", "FileName"));
 				Assert.Equal("0", Gui.Ini("mtfusen.ini", "Item0001", "Delete"));
@@ -260,8 +261,7 @@ namespace Suite.Tests
 			Gui.Run(() =>
 			{
 				var v = Start();
-				Gui.Click(v, "GMNI_ExecEdit");
-				Assert.Equal(new[] { "" }, Gui.TakeEditors());
+				Assert.Equal(new[] { "" }, Gui.TakeEditors(() => Gui.Click(v, "GMNI_ExecEdit")));
 				v.Close();
 			});
 		}

@@ -362,7 +362,7 @@ namespace Valtetra {
 			//----- PlainMemo起動 -----
 			try {
 				//起動
-				Process.Start(IniValtetra.ToolPath + "\\" + "PlainMemo.exe", istr_ExecMode);
+				Process.Start(Path.Combine(IniValtetra.ToolPath, "PlainMemo.exe"), istr_ExecMode);
 
 			} catch(Win32Exception excError) {
 				//Windowsで発生したｴﾗｰ

@@ -894,7 +894,7 @@ namespace PlainMemo
 			try
 			{
 				// 本体を起動
-				Process.Start( GMIT_Info.ToolPath + "\\PlainMemo.exe" , istr_Param );
+				Process.Start( Path.Combine( GMIT_Info.ToolPath , "PlainMemo.exe" ) , istr_Param );
 			}
 			catch( System.ComponentModel.Win32Exception  err )
 			{
@@ -1694,7 +1694,7 @@ namespace PlainMemo
 				{
 					// The new instance gets edit mode "0" and the quoted path. A non-empty edit
 					// mode makes AddPlugIn hand the add-in the Exit handler rather than AfterSave.
-					Process.Start( GMIT_Info.ToolPath + "\\PlainMemo.exe" , "0 \"" + istr_FileName[0] + "\"" );
+					Process.Start( Path.Combine( GMIT_Info.ToolPath , "PlainMemo.exe" ) , "0 \"" + istr_FileName[0] + "\"" );
 				}
 			}
 		}
