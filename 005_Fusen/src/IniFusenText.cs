@@ -348,14 +348,14 @@ namespace Fusen {
 			get {
 				return GSTR_text_Text;
 			}
-			// Line breaks become "┼" and the text is stored in chunks of at most 127 characters,
-			// as Text0, Text1 and so on.
+			// Line breaks (CRLF, or LF as Mono's text box types them) become "┼" and the text is
+			// stored in chunks of at most 127 characters, as Text0, Text1 and so on.
 			set {
 				// For example, 300 characters give the chunks 0-126, 127-253 and 254-299, so three
 				// keys are written and LineCount is 3.
 				int		LCL_Cnt = 0, LCL_Start = 0, LCL_Length = 127;
 				GSTR_text_Text = value;
-				string	LCL_Text = value.Replace("\r\n", "┼");
+				string	LCL_Text = value.Replace("\r\n", "\n").Replace("\n", "┼");
 				// Shortens the first chunk to what is left, so Substring never runs past the end.
 				if(LCL_Length >= LCL_Text.Substring(LCL_Start).Length) {	// subString をごまかす
 					LCL_Length = LCL_Text.Substring(LCL_Start).Length;

@@ -32,11 +32,12 @@ namespace Suite.Tests
 				var box = Gui.Field<TextBox>(editor, "GTXB_Edit");
 				Assert.Equal("before\r\n", box.Text);
 				Assert.EndsWith("memo", editor.Text);
-				box.Text = "after\r\nedit";
+				// A line typed with Enter in Mono's text box ends in LF alone.
+				box.Text = "after\r\nedit\nmore";
 				Gui.Field<EditMenu>(editor, "GEMN_UpDate").ClickOn();
 				Assert.True(editor.IsDisposed || !editor.Visible);
-				Assert.Equal("after\r\nedit", new IniFusenText(note.FilePathName).Text);
-				Assert.True(Gui.WaitFor(() => Shown(note) == "after\r\nedit"), Shown(note));
+				Assert.Equal("after\r\nedit\r\nmore", new IniFusenText(note.FilePathName).Text);
+				Assert.True(Gui.WaitFor(() => Shown(note) == "after\r\nedit\r\nmore"), Shown(note));
 				v.Close();
 			});
 		}

@@ -27,8 +27,8 @@ namespace Suite.Tests
 			Assert.Contains("Text0=" + new string('a', 127), lines);
 			Assert.Contains("Text1=" + new string('a', 73) + "┼" + new string('b', 53), lines);
 			Assert.Equal(text, new IniFusenText(path).Text);
-			new IniFusenText(path) { Text = "short" };
-			Assert.Equal("short", new IniFusenText(path).Text);
+			new IniFusenText(path) { Text = "short\nLF" };
+			Assert.Equal("short\r\nLF", new IniFusenText(path).Text);
 		}
 
 		[Fact]

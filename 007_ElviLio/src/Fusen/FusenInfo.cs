@@ -123,10 +123,11 @@ namespace Fusen
                 int Len,Els;
                 string STR_Temp = "";
                 System.Collections.ArrayList ARR_Temp = new System.Collections.ArrayList();
-                // Line breaks are stored as the single marker character so the text fits on one
-                // INI value per chunk; ReadTextSec turns the marker back into CRLF.
+                // Line breaks (CRLF, or LF as Mono's text box types them) are stored as the single
+                // marker character so the text fits on one INI value per chunk; ReadTextSec turns
+                // the marker back into CRLF.
                 GSTR_text_Text = value;
-                STR_Temp = GSTR_text_Text.Replace("\r\n","┼");
+                STR_Temp = GSTR_text_Text.Replace("\r\n","\n").Replace("\n","┼");
                 Els = 0;
 				// Chunks are 127 characters long. For 300 characters the chunks are 0-126 and
 				// 127-253, the loop stops at Len 380, and the last 46 characters (254-299) are
