@@ -276,10 +276,9 @@ namespace Suite.Tests
 				var b = NewNote(v, "b", "0002");
 				b.Invoke(new MethodInvoker(b.MenuDelete.PerformClick));
 				a.Invoke(new MethodInvoker(() => a.Bounds = new Rectangle(11, 22, 260, 90)));
-				var threads = new[] { Notes(v).ShowManager.GetObject("0001").FusenTrd, Notes(v).HideManager.GetObject("0002").FusenTrd };
 				Gui.Click(v, "GMNI_Exit");
 				Assert.True(v.IsDisposed || !v.Visible, "Valtetra closed");
-				Assert.True(threads[0].Join(30000), "note thread ended");
+				Assert.True(a.IsDisposed && b.IsDisposed, "every note closed");
 				var file = new IniFusenText(Path.Combine(Gui.Data, "mf0001.ift"));
 				Assert.Equal(new Rectangle(11, 22, 260, 90), file.WinSizePoint);
 			});

@@ -21,7 +21,7 @@ namespace Valtetra
 		//=====================
 		private Manager    GMAN_Show;				// 現在出力されている付箋紙クラスのマネージャークラス。
 		/// <summary>
-		/// Holds notes that have a form and a thread that was never started or has been hidden.
+		/// Holds hidden notes. Every note's form lives on Valtetra's thread; its thread is never started.
 		/// </summary>
 		private Manager    GMAN_Hide;				// 現在隠されている付箋紙クラスのマネージャークラス。
 		/// <summary>
@@ -297,8 +297,7 @@ namespace Valtetra
 				// メッセージオーバーロードなし。この例外はやや致命的である。
 				throw AE;
 			}
-			// A note hidden by its own thread is shown there; one never shown yet is shown here.
-			if(MO.Fusenshi.InvokeRequired) MO.Fusenshi.Invoke(new MethodInvoker(MO.Fusenshi.Show)); else MO.Fusenshi.Show();
+			MO.Fusenshi.Show();
 
 			// iniファイルへ再度記載。
 			InsertFusenKey(MO.Fusenshi.Key, MO.Fusenshi.FilePathName, 0);
@@ -495,15 +494,13 @@ namespace Valtetra
 				Form.SetTextInfo(IniValtetra.FontInfo, IniValtetra.FontColor, istr_Text);
 			}
 
-			// 付箋出力には別スレッドが必要。
+			// 付箋紙は呼び出し元(Valtetra)のスレッドで表示する。スレッドは開始しない(隠された付箋紙と同じ)。
 			Trd = new Thread(new ThreadStart(Form.StartForm));
-			// A note's thread ends with the program, also one whose window Mono kept open.
-			Trd.IsBackground = true;
-			// The thread is started before the note is registered. If the add then fails, the note
-			// window stays open but is not tracked in Show.
-			Trd.Start();
+			// The note is shown before it is registered. If the add then fails, the note window
+			// stays open but is not tracked in Show.
+			Form.Show();
 
-			// スレッド開始後、付箋紙をリストへ登録。
+			// 表示後、付箋紙をリストへ登録。
 			try
 			{
 				ShowManager.AddManager(istr_Key, Form, Trd);
@@ -545,9 +542,8 @@ namespace Valtetra
 				throw IOE;
 			}
 
-			// 付箋出力には別スレッドが必要。
+			// スレッドは開始しない。表示は復元時に呼び出し元のスレッドでおこなう。
 			Trd = new Thread(new ThreadStart(Form.StartForm));
-			Trd.IsBackground = true;
 
 			// 八つ場付箋紙をリストへ登録。
 			try
@@ -701,9 +697,7 @@ namespace Valtetra
 				// 「付箋紙を全て隠す」動作を実行。数だけ反復。
 				while(enu.MoveNext())
 				{
-					// Each note is hidden on its own thread, which owns its window.
-					Form F = ShowManager.GetObject((string)enu.Current).Fusenshi;
-					if(F.InvokeRequired) F.Invoke(new MethodInvoker(F.Hide)); else F.Hide();
+					((Form)ShowManager.GetObject((string)enu.Current).Fusenshi).Hide();
 				}
 
 			// 文言を「付箋紙を表示」に変更。
@@ -714,8 +708,7 @@ namespace Valtetra
 				// 「付箋紙を表示」動作を実行。数だけ反復。
 				while(enu.MoveNext())
 				{
-					Form F = ShowManager.GetObject((string)enu.Current).Fusenshi;
-					if(F.InvokeRequired) F.Invoke(new MethodInvoker(F.Show)); else F.Show();
+					((Form)ShowManager.GetObject((string)enu.Current).Fusenshi).Show();
 				}
 
 			// 文言を「付箋紙を隠す」に変更。

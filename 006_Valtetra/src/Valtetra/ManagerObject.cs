@@ -86,8 +86,7 @@ namespace Valtetra
 			// The path is read before Close, so the file can still be deleted after the form is
 			// gone.
 			string  strFilePath  = Fusenshi.FilePathName;
-			// The window is closed on the note's own thread, which owns it.
-			if (Fusenshi.InvokeRequired) Fusenshi.Invoke(new System.Windows.Forms.MethodInvoker(Fusenshi.Close)); else Fusenshi.Close();
+			Fusenshi.Close();
 			if (ibol_File) System.IO.File.Delete(strFilePath);
 			// The thread is aborted only while its state is exactly Running. Any other state, such
 			// as one that includes WaitSleepJoin or Background, leaves it alone.

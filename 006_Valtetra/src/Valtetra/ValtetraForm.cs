@@ -550,6 +550,9 @@ namespace Valtetra {
 				//付箋管理終了処理
 				GMAN_Fusen.Close();
 			}
+
+			//タスクトレイのアイコンを消す（Monoではアイコンを表示したまま終了すると終了処理が止まることがある）
+			GNIC_Task.Visible = false;
 		}
 
 	#endregion
