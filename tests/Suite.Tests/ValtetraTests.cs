@@ -118,6 +118,8 @@ namespace Suite.Tests
 				Assert.Equal(new[] { "0003" }, m.DeleteManager.Keys);
 				var note = Note(v, "0001");
 				Assert.True(Gui.WaitFor(() => note.IsHandleCreated));
+				// Shown on Valtetra's own thread: Mono's Windows Forms breaks with one UI thread a note.
+				Assert.False(note.InvokeRequired);
 				Assert.Equal("milk\r\neggs", OnNote(note, () => Gui.Field<RichTextBox>(note, "GRTB_Text").Text.Replace("\n", "\r\n").Replace("\r\r", "\r")));
 				Assert.Equal("shopping", OnNote(note, () => Gui.Field<TextBox>(note, "GTXB_Title").Text));
 				Assert.Equal(new Rectangle(40, 50, 300, 120), OnNote(note, () => note.Bounds));
@@ -279,6 +281,7 @@ namespace Suite.Tests
 				Gui.Click(v, "GMNI_Exit");
 				Assert.True(v.IsDisposed || !v.Visible, "Valtetra closed");
 				Assert.True(a.IsDisposed && b.IsDisposed, "every note closed");
+				Assert.False(Gui.Field<NotifyIcon>(v, "GNIC_Task").Visible, "tray icon gone");
 				var file = new IniFusenText(Path.Combine(Gui.Data, "mf0001.ift"));
 				Assert.Equal(new Rectangle(11, 22, 260, 90), file.WinSizePoint);
 			});
