@@ -9,13 +9,6 @@ namespace comPrn
 	/// </summary>
 	public class PageDlg
 	{
-		#region 定数定義
-		/// <summary>
-		///		CST_CNV_INCH：ドットとMM変換の値
-		/// </summary>
-		private const double	CST_CNV_INCH	= 2.543;
-		#endregion
-
 		#region PageSetupDialogオブジェクト
 		/// <summary>
 		///		GDLG_PageSetup ：ページ設定ダイアログのオブジェクト
@@ -45,6 +38,9 @@ namespace comPrn
 
 			// プリンターボタンの設定
 			this.GDLG_PageSetup.AllowPrinter = ibol_PrintBtn;
+
+			// ミリ表示の変換はダイアログにまかせる（余白は常に1/100インチで受け渡す）
+			this.GDLG_PageSetup.EnableMetric = true;
 		}
 		// ___________________________________________________
 		#endregion
@@ -55,24 +51,9 @@ namespace comPrn
 		/// </summary>
 		public void ShowPgDialog(	IWin32Window	iw32_Parent)		// 親ウィンドウ
 		{
-			// Margins is a reference type, so the values changed below are written straight into
-			// the dialog's PageSettings, which is the same object the document uses.
-			Margins	mgn_Margins;
-
-			// ページ設定ダイアログの表示
-			if(DialogResult.OK == GDLG_PageSetup.ShowDialog(iw32_Parent))
-			{
-				// ページ設定の上下左右の余白をミリからインチに変換
-				mgn_Margins			= GDLG_PageSetup.PageSettings.Margins;
-				// Each accepted dialog scales all four margins by 2.543 and truncates, so a bottom
-				// of 100 becomes 254. Showing the dialog twice scales them twice.
-				mgn_Margins.Bottom	= (int)((mgn_Margins.Bottom) * PageDlg.CST_CNV_INCH);
-				mgn_Margins.Top		= (int)((mgn_Margins.Top)    * PageDlg.CST_CNV_INCH);
-				// SetPrPage divides MarginBounds.Left by 10 to get a millimetre offset, so a left
-				// margin of 100 scaled to 254 draws at 25 mm.
-				mgn_Margins.Left	= (int)((mgn_Margins.Left)   * PageDlg.CST_CNV_INCH);
-				mgn_Margins.Right	= (int)((mgn_Margins.Right)  * PageDlg.CST_CNV_INCH);
-			}
+			// ページ設定ダイアログの表示。OKの余白（1/100インチ）はダイアログがそのまま
+			// PageSettings（文書と同じオブジェクト）へ書き込む
+			GDLG_PageSetup.ShowDialog(iw32_Parent);
 		}
 		// ___________________________________________________
 		#endregion

@@ -67,6 +67,8 @@ namespace comPrn
 				// 印刷ダイアログの表示、OKなら印刷
 				if(DialogResult.OK == GDLG_Print.ShowDialog(iw32_Parent))
 				{
+					// プリンターへ出す（Monoではプレビューの後も文書がプレビュー用の出力先のまま残るため、毎回指定する）
+					GSDC_SetDoc.PrintDocumentObj.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
 					GSDC_SetDoc.PrintDocumentObj.Print();
 				}
 			}

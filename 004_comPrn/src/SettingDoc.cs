@@ -11,13 +11,6 @@ namespace comPrn
 	/// </summary>
 	public class SettingDoc
 	{
-		#region 定数定義
-		/// <summary>
-		///		CST_CNV_INCH：ドットとMM変換の値
-		/// </summary>
-		private const double	CST_CNV_INCH	= 2.543;
-		#endregion
-
 		#region PrintDocumentオブジェクト
 		/// <summary>
 		///		GPRD_Document	：PrintDocumentのオブジェクト
@@ -254,14 +247,17 @@ namespace comPrn
 			int		intLineNum = 0;				// ページ単位に印刷する行数（１行に連続して印刷する場合を考慮して便宜的に使用する）
 			float	fltPosY = 0;				// ページ単位に印刷する垂直方向の位置
 
-			// 印刷用ページの位置をMM形式単位に変更
-			ppe.Graphics.PageUnit = GraphicsUnit.Millimeter;
+			// 印刷用ページの単位は既定（1/100インチ）のまま。余白（MarginBounds）も同じ単位で渡される
+			fltLeft	= ppe.MarginBounds.Left;
+			fltTop	= ppe.MarginBounds.Top;
 
-			// ページ設定の上下左右余白を算出（インチ変換済みのMM形式でパラメータに渡される）
-			fltLeft	= ppe.MarginBounds.Left		/ 10; 
-			// MarginBounds is in hundredths of an inch. Integer division by 10 drops the
-			// remainder, for example 254 / 10 gives 25 in millimetre page units.
-			fltTop	= ppe.MarginBounds.Top		/ 10;
+			// Monoのプリンター（PostScript）は文字だけを1/100インチを1ポイントとして描くので、
+			// 72/100に縮めて用紙に合わせる（プレビューとWindowsでは不要。Monoは全ページで同じGraphicsを使う）
+			if(null != Type.GetType("Mono.Runtime") && !GPRD_Document.PrintController.IsPreview)
+			{
+				ppe.Graphics.ResetTransform();
+				ppe.Graphics.ScaleTransform(0.72f, 0.72f);
+			}
 
 			// ページ単位に印刷する最大行数の初期化とエラー処理
 			if(GSTR_TextLines[0].Length > 0)
@@ -283,12 +279,11 @@ namespace comPrn
 						do
 						{
 							// Characters are added one at a time until the measured width passes
-							// the limit. The limit is MarginBounds.Width divided by 2.543, so 650
-							// gives about 255.6.
+							// the width between the left and right margins.
 							strLine = strLine + GSTR_TextLines[GINT_LineCount][GINT_LineIndex++];
 
 							// ページの右端で次行 へ折り返す処理
-							if( ppe.Graphics.MeasureString(strLine, FontInfo).Width > (ppe.MarginBounds.Width / SettingDoc.CST_CNV_INCH) )
+							if( ppe.Graphics.MeasureString(strLine, FontInfo).Width > ppe.MarginBounds.Width )
 							{
 								// 次行に処理を移動（はみ出した文字は次行で印刷）
 								if(strLine.Length > 1)

@@ -145,6 +145,14 @@ namespace Suite.Tests
 
 		public static Func<Form, bool> Message(DialogResult result = DialogResult.OK) => Close("MessageBoxForm", result);
 
+		/// <summary>A step that presses the OK (accept) button of a form of the named type, as a user does.</summary>
+		public static Func<Form, bool> Accept(string type) => f =>
+		{
+			if (f.GetType().Name != type) return false;
+			((Button)f.AcceptButton).PerformClick();
+			return true;
+		};
+
 		public static T Field<T>(object o, string name)
 		{
 			for (var t = o.GetType(); t != null; t = t.BaseType)

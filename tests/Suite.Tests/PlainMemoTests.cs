@@ -194,41 +194,90 @@ namespace Suite.Tests
 		}
 
 		[Fact]
-		public void P7_PageSetupScalesTheAcceptedMargins()
+		public void P7_PageSetupKeepsAcceptedMarginsAndCancelChangesNothing()
 		{
 			Gui.Run(() =>
 			{
 				var e = Open();
-				Gui.Answer(Gui.Close("DialogForm", DialogResult.OK));
+				var margins = Gui.Field<comPrn.SettingDoc>(e, "GCOM_SettingDoc").PageSettingObj;
+				var dialog = Gui.Field<PageSetupDialog>(Gui.Field<comPrn.PageDlg>(e, "GCOM_PageDlg"), "GDLG_PageSetup");
+				// A user's answer: the margins shown (in millimetres), some typed in, then a button.
+				string shown = null;
+				Func<Form, bool> Answer(string button, string left, string top) => f =>
+				{
+					if (f.GetType().Name != "DialogForm") return false;
+					shown = Gui.Field<Control>(dialog, "textbox_left").Text + " " + Gui.Field<Control>(dialog, "textbox_top").Text;
+					if (left != null) Gui.Field<Control>(dialog, "textbox_left").Text = left;
+					if (top != null) Gui.Field<Control>(dialog, "textbox_top").Text = top;
+					Gui.Field<Button>(dialog, button).PerformClick();
+					return true;
+				};
+				// Hundredths of an inch; the dialog's millimetres may cost one hundredth.
+				void Kept(params int[] m) => Assert.True(new[] { margins.Margins.Left, margins.Margins.Right, margins.Margins.Top, margins.Margins.Bottom }
+					.Zip(m, (got, want) => Math.Abs(got - want) <= 1).All(ok => ok), margins.Margins.ToString());
+				Gui.Answer(Answer("button_ok", null, null));
 				Gui.Click(e, "GMNI_Page");
-				var margins = Gui.Field<comPrn.SettingDoc>(e, "GCOM_SettingDoc").PageSettingObj.Margins;
-				Assert.Equal(new Margins(508, 508, 381, 381), margins);
+				Kept(200, 200, 150, 150);
+				Gui.Answer(Answer("button_ok", "30", "20"));
+				Gui.Click(e, "GMNI_Page");
+				Assert.Equal("51 38", shown);
+				Kept(118, 200, 79, 150);
+				Gui.Answer(Answer("button_cancel", "5", "5"));
+				Gui.Click(e, "GMNI_Page");
+				Assert.Equal("30 20", shown);
+				Kept(118, 200, 79, 150);
 				e.Close();
 			});
 		}
 
+		/// <summary>The PDF files cups-pdf has written so far.</summary>
+		static string[] Pdfs() => new[] { "/root/PDF", "/var/spool/cups-pdf/ANONYMOUS" }.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).ToArray();
+
+		static string Run(string program, string arguments)
+		{
+			var p = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+			var output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return output;
+		}
+
 		[Fact]
-		public void P8_PrintWritesThePagesToThePrinter()
+		public void P8_PrintPutsEveryLineInsideTheMarginsInOrder()
 		{
 			Gui.Run(() =>
 			{
-				var dirs = new[] { "/root/PDF", "/var/spool/cups-pdf/ANONYMOUS" };
-				var before = dirs.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).ToList();
+				var before = Pdfs();
 				var e = Open();
 				var seen = Gui.Answer(Gui.Message());
 				Menu(e, "GEMN_Print");
 				Assert.Equal("印刷するドキュメントがありません。", Assert.Single(seen));
-				Box(e).Text = string.Join("\r\n", Enumerable.Range(1, 150).Select(i => "line " + i));
-				Gui.Answer(Gui.Close("DialogForm", DialogResult.OK));
+				Box(e).Text = string.Join("\r\n", Enumerable.Range(1, 150).Select(i => "line " + i + (i % 25 == 0 ? string.Concat(Enumerable.Repeat(" long", 90)) : "")));
+				// A preview first, as a user may: the print after it still reaches the printer.
+				Gui.Answer(f => { if (f.GetType().Name != "PrintPreviewDialog") return false; f.DialogResult = DialogResult.Cancel; return true; });
+				Gui.Click(e, "GMNI_PrnView");
+				Gui.Answer(Gui.Accept("DialogForm"));
 				Menu(e, "GEMN_Print");
-				Assert.True(SpinWait.SpinUntil(() => dirs.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).Except(before).Any(), 30000), "PDF from cups-pdf");
+				string text = null, pdf = null;
+				Assert.True(Gui.WaitFor(() => (pdf = Pdfs().Except(before).FirstOrDefault()) != null
+					&& (text = Run("pdftotext", "\"" + pdf + "\" -")).Contains("line 150"), 30000), "PDF from cups-pdf");
+				Assert.Equal(Enumerable.Range(1, 150), Regex.Matches(text, @"line (\d+)").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)));
+				// Word boxes in points: inside the margins (200, 200, 150, 150 hundredths of an inch
+				// on A4), and each line below the one before it.
+				foreach (Match page in Regex.Matches(Run("pdftotext", "-bbox \"" + pdf + "\" -"), "<page.*?</page>", RegexOptions.Singleline))
+				{
+					var words = Regex.Matches(page.Value, "xMin=\"([\\d.]+)\" yMin=\"([\\d.]+)\" xMax=\"([\\d.]+)\" yMax=\"([\\d.]+)\"").Cast<Match>()
+						.Select(m => Enumerable.Range(1, 4).Select(i => double.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToList();
+					Assert.All(words, w => Assert.True(w[0] >= 143 && w[2] <= 452 && w[1] >= 107 && w[3] <= 735, string.Join(",", w)));
+					var lines = words.GroupBy(w => Math.Round(w[1])).Select(g => g.First()).OrderBy(w => w[1]).ToList();
+					for (int i = 1; i < lines.Count; i++) Assert.True(lines[i][1] >= lines[i - 1][3] - 0.5, "lines overlap");
+				}
 				Gui.Answer(Gui.Message(DialogResult.No));
 				e.Close();
 			});
 		}
 
 		[Fact]
-		public void P9_PreviewOpensForTextAndWarnsWhenEmpty()
+		public void P9_PreviewShowsThePagesAlsoAfterAPrintAndWarnsWhenEmpty()
 		{
 			Gui.Run(() =>
 			{
@@ -237,10 +286,24 @@ namespace Suite.Tests
 				Gui.Click(e, "GMNI_PrnView");
 				Assert.Equal("印刷するドキュメントがありません。", Assert.Single(seen));
 				Box(e).Text = "page text";
-				string opened = null;
-				Gui.Answer(f => { if (f.GetType().Name == "MessageBoxForm") return false; opened = f.GetType().Name; f.DialogResult = DialogResult.Cancel; return true; });
+				var before = Pdfs();
+				Gui.Answer(Gui.Accept("DialogForm"));
+				Menu(e, "GEMN_Print");
+				Assert.True(Gui.WaitFor(() => Pdfs().Length > before.Length, 30000), "PDF from cups-pdf");
+				int pages = -1;
+				Gui.Answer(f =>
+				{
+					if (f.GetType().Name != "PrintPreviewDialog") return false;
+					var shown = Gui.Field<PreviewPageInfo[]>(Gui.Field<PrintPreviewControl>(f, "print_preview"), "page_infos");
+					if (shown == null) return false;
+					pages = shown.Length;
+					f.DialogResult = DialogResult.Cancel;
+					return true;
+				});
 				Gui.Click(e, "GMNI_PrnView");
-				Assert.Equal("PrintPreviewDialog", opened);
+				Assert.Equal(1, pages);
+				Gui.Pump(5000);
+				Assert.Equal(before.Length + 1, Pdfs().Length);
 				Gui.Answer(Gui.Message(DialogResult.No));
 				e.Close();
 			});

@@ -69,7 +69,7 @@ namespace Suite.Tests
 		}
 
 		[Fact]
-		public void PrintingWrapsLongLinesAndBreaksPages()
+		public void PrintedPagesHoldWhatTheirMarginsHoldAndRowsWrapAtTheRightMargin()
 		{
 			var doc = new SettingDoc(new Margins(0, 0, 0, 0));
 			doc.FontInfo = new Font("DejaVu Sans Mono", 10f);
@@ -78,19 +78,23 @@ namespace Suite.Tests
 			using (var bmp = new Bitmap(100, 100))
 			using (var g = Graphics.FromImage(bmp))
 			{
-				var lineHeight = doc.FontInfo.GetHeight(g);
-				// Room for two lines a page, 300 mm wide / 2.543: the long line takes several lines.
-				var margins = new Rectangle(0, 0, 300, (int)(2.5 * lineHeight));
+				// Margins in hundredths of an inch, 300 wide, with room for two rows a page.
+				var margins = new Rectangle(50, 40, 300, (int)(2.5 * doc.FontInfo.GetHeight(g)));
 				var pages = 0;
 				PrintPageEventArgs page;
 				do
 				{
-					page = new PrintPageEventArgs(g, margins, margins, new PageSettings());
+					page = new PrintPageEventArgs(g, margins, new Rectangle(0, 0, 827, 1169), new PageSettings());
 					Gui.Call(doc, "SetPrPage", doc, page);
-					pages++;
+					if (++pages == 1)
+					{
+						// The first page holds two rows of the long line, each as wide as the margins allow.
+						var row = Gui.Field<int>(doc, "GINT_LineIndex") / 2;
+						Assert.True(g.MeasureString(new string('x', row), doc.FontInfo).Width <= margins.Width, "row fits");
+						Assert.True(g.MeasureString(new string('x', row + 1), doc.FontInfo).Width > margins.Width, "row is full");
+					}
 				} while (page.HasMorePages && pages < 50);
 				Assert.False(page.HasMorePages);
-				Assert.True(pages >= 3, "pages: " + pages);
 				Assert.Equal(3, Gui.Field<int>(doc, "GINT_LineCount"));
 			}
 			doc.Text = new[] { "" };
