@@ -68,6 +68,7 @@ namespace Suite.Tests
 				Assert.Equal(size.Width.ToString(), Gui.Ini("mtedit.ini", "Info", "WindowWidth"));
 				var again = Open();
 				Assert.Equal(new Point(70, 80), again.Location);
+				Assert.Equal(size, again.ClientSize);
 				again.Close();
 			});
 		}
@@ -493,6 +494,23 @@ namespace Suite.Tests
 				Assert.Equal("Metickが未使用です。\r\nMetickとの連携機能をoffにします。", Assert.Single(seen));
 				Assert.Equal(0, Gui.Field<MenuItem>(e, "GMNI_OtherMain").MenuItems.Count);
 				e.Close();
+			});
+		}
+
+		[Fact]
+		public void P19_PlugInPathFoundElsewhereIsStoredWithoutABox()
+		{
+			Gui.Run(() =>
+			{
+				// A registered DirPath that is not the data folder (here the folder holding it).
+				File.WriteAllText(Path.Combine(Gui.Dir, "mtedit.ini"), "[Soft]\r\nVersion=1.a.5\r\n[Plugin1]\r\nName=ValtetraPlugIn\r\nDirPath=" + Gui.Dir + "\r\n");
+				var seen = Gui.Answer(Gui.Message());
+				Open().Close();
+				Assert.Equal(Gui.Dir + "\\data", Gui.Ini("mtedit.ini", "Plugin1", "DirPath"));
+				Open().Close();
+				Gui.Pump(500);
+				Assert.Empty(seen);
+				Assert.Null(Gui.Ini("mtedit.ini", "Plugin2", "Name"));
 			});
 		}
 

@@ -770,9 +770,8 @@ namespace PlainMemo
 		/// </summary>
 		private void SetIniInfo()
 		{
-			// 保存されている位置・サイズを復元する
+			// 保存されている位置を復元する（サイズは自動スケーリングの後、Load_Formで復元する）
 			this.Location = GMIT_Info.Position;
-			this.ClientSize = GMIT_Info.ClientSize;
 			GMNI_RTurn.Checked = GMIT_Info.WordWrap;
 			GTXB_Edit.WordWrap = GMIT_Info.WordWrap;
 			GTXB_Edit.BackColor = GMIT_Info.BackGroundColor;
@@ -934,10 +933,17 @@ namespace PlainMemo
 				// After an add-in failure the DataPath check below is skipped.
 				return;
 			}
-			// パスが変更されていたら、iniファイルを更新
+			// パスが変更されていたら、iniファイルを更新（登録済みなら変更、未登録なら追加）
 			if( ! GPGI_Fusenshi.DataPath.Equals( GMIT_Info.GetPluginPath( GPGI_Fusenshi.PlugInName ) ) )
 			{
-				GMIT_Info.AddPlugin( GPGI_Fusenshi.PlugInName , GPGI_Fusenshi.DataPath );
+				if( string.Empty != GMIT_Info.GetPluginPath( GPGI_Fusenshi.PlugInName ) )
+				{
+					GMIT_Info.ChangePluginPath( GPGI_Fusenshi.PlugInName , GPGI_Fusenshi.DataPath );
+				}
+				else
+				{
+					GMIT_Info.AddPlugin( GPGI_Fusenshi.PlugInName , GPGI_Fusenshi.DataPath );
+				}
 			}
 		}
 		/// <summary>
@@ -976,6 +982,8 @@ namespace PlainMemo
 		/// <param name="e">イベント引数</param>
 		private void Load_Form( Object sender , EventArgs e )
 		{
+			// 保存されているサイズを復元する（フォントによる自動スケーリングの済んだ後）
+			this.ClientSize = GMIT_Info.ClientSize;
 			// 表示初期化
 			GTXB_Edit.Modified = false;
 			// フォーカスは編集ボックスに
