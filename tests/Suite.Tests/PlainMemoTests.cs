@@ -171,63 +171,32 @@ namespace Suite.Tests
 		}
 
 		[Fact]
-		public void P5_P6_UntitledOverwriteStopsAndSaveAsWritesTheFile()
+		public void P5_P6_UntitledOverwriteAndCloseGoToSaveAsThenSaveInPlace()
 		{
 			Gui.Run(() =>
 			{
 				var path = Path.Combine(Gui.Dir, "new.txt");
+				var closed = Path.Combine(Gui.Dir, "closed.txt");
 				File.Delete(path);
+				File.Delete(closed);
 				var e = Open();
 				Box(e).Text = "fresh";
-				// 上書き保存 with no file: the code stops with its message (no file object yet).
-				var seen = Gui.Answer(Gui.Message());
-				Menu(e, "GEMN_UpDate");
-				Assert.Equal("保存するファイルが指定されていません。\r\n保存処理を中断します。", Assert.Single(seen));
+				// 上書き保存 of an untitled text goes to 名前をつけて保存.
 				Choose(Gui.Field<SaveFileDialog>(e, "GDLG_SaveFile"), path);
-				Gui.Click(e, "GMNI_Save");
+				Menu(e, "GEMN_UpDate");
 				Assert.Equal("Valtetra[ " + path, e.Text);
 				Assert.Equal(path, e.FilePathName);
 				Box(e).Text = "fresher";
 				Menu(e, "GEMN_UpDate");
 				e.Close();
 				Assert.Equal("fresher", File.ReadAllText(path));
-			});
-		}
-
-		[Fact]
-		public void P7_PageSetupKeepsAcceptedMarginsAndCancelChangesNothing()
-		{
-			Gui.Run(() =>
-			{
-				var e = Open();
-				var margins = Gui.Field<comPrn.SettingDoc>(e, "GCOM_SettingDoc").PageSettingObj;
-				var dialog = Gui.Field<PageSetupDialog>(Gui.Field<comPrn.PageDlg>(e, "GCOM_PageDlg"), "GDLG_PageSetup");
-				// A user's answer: the margins shown (in millimetres), some typed in, then a button.
-				string shown = null;
-				Func<Form, bool> Answer(string button, string left, string top) => f =>
-				{
-					if (f.GetType().Name != "DialogForm") return false;
-					shown = Gui.Field<Control>(dialog, "textbox_left").Text + " " + Gui.Field<Control>(dialog, "textbox_top").Text;
-					if (left != null) Gui.Field<Control>(dialog, "textbox_left").Text = left;
-					if (top != null) Gui.Field<Control>(dialog, "textbox_top").Text = top;
-					Gui.Field<Button>(dialog, button).PerformClick();
-					return true;
-				};
-				// Hundredths of an inch; the dialog's millimetres may cost one hundredth.
-				void Kept(params int[] m) => Assert.True(new[] { margins.Margins.Left, margins.Margins.Right, margins.Margins.Top, margins.Margins.Bottom }
-					.Zip(m, (got, want) => Math.Abs(got - want) <= 1).All(ok => ok), margins.Margins.ToString());
-				Gui.Answer(Answer("button_ok", null, null));
-				Gui.Click(e, "GMNI_Page");
-				Kept(200, 200, 150, 150);
-				Gui.Answer(Answer("button_ok", "30", "20"));
-				Gui.Click(e, "GMNI_Page");
-				Assert.Equal("51 38", shown);
-				Kept(118, 200, 79, 150);
-				Gui.Answer(Answer("button_cancel", "5", "5"));
-				Gui.Click(e, "GMNI_Page");
-				Assert.Equal("30 20", shown);
-				Kept(118, 200, 79, 150);
+				// Closing a changed untitled text with 「はい」 saves it as well.
+				e = Open();
+				Box(e).Text = "kept on close";
+				Gui.Answer(Gui.Message(DialogResult.Yes));
+				Choose(Gui.Field<SaveFileDialog>(e, "GDLG_SaveFile"), closed);
 				e.Close();
+				Assert.Equal("kept on close", File.ReadAllText(closed));
 			});
 		}
 

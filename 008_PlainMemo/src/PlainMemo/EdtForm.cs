@@ -1122,13 +1122,8 @@ namespace PlainMemo
 		/// <param name="e">イベント引数</param>
 		private void Click_UpDateMenu( Object sender , EventArgs e )
 		{
-			// インスタンスが生成されていない時（ファイルが指定されていない時）は保存させない
-			if( null == GCOM_TextFile )
-			{
-				MessageBox.Show( "保存するファイルが指定されていません。\r\n保存処理を中断します。" , "上書き保存" , MessageBoxButtons.OK , MessageBoxIcon.Warning );
-			}
-			// 読み取り専用ならば名前を付けて保存に飛ばす
-			else if( GCOM_TextFile.IsReadOnly )
+			// 読み取り専用ならば名前を付けて保存に飛ばす（ファイルが指定されていない時は下の「無題」へ）
+			if( null != GCOM_TextFile && GCOM_TextFile.IsReadOnly )
 			{
 				MessageBox.Show( "このファイルは読み取り専用です。\r\nファイル名を指定して保存します。" , "上書き保存" , MessageBoxButtons.OK , MessageBoxIcon.Warning );
 				Click_SaveMenu( sender , e );
