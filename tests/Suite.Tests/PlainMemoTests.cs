@@ -373,6 +373,25 @@ namespace Suite.Tests
 				Assert.Equal(8, box.SelectionStart);
 				replace.GBTN_ReplaceAll.PerformClick();
 				Assert.Equal("cow dog cow dog cow", box.Text);
+				// Up from the end of the text (where typing leaves the caret), then 次を検索 on up.
+				box.Text = "apple pie, apple tart";
+				box.Select(box.TextLength, 0);
+				Gui.Click(e, "GMNI_Find");
+				find.TargetText = "apple";
+				find.ChoiceRadioBtn = FindReplaceText.CST_TOUP;
+				find.GBTN_Next.PerformClick();
+				Assert.Equal(11, box.SelectionStart);
+				Gui.Click(e, "GMNI_NextFind");
+				Assert.Equal(0, box.SelectionStart);
+				seen = Gui.Answer(Gui.Message());
+				Gui.Click(e, "GMNI_NextFind");
+				Assert.Equal("\"apple\"が見つかりません。", Assert.Single(seen));
+				// Down from the end finds nothing.
+				find.ChoiceRadioBtn = FindReplaceText.CST_TODOWN;
+				box.Select(box.TextLength, 0);
+				seen = Gui.Answer(Gui.Message());
+				find.GBTN_Next.PerformClick();
+				Assert.Equal("\"apple\"が見つかりません。", Assert.Single(seen));
 				Gui.Answer(Gui.Message(DialogResult.No));
 				e.Close();
 			});

@@ -114,8 +114,9 @@ namespace PlainMemo
 		}
 		private bool PreCheck()
 		{
+			// 末尾からは下へは探せない（上へはTopSrchWordが判断する）
 			if(0 >= GTXB_Parent.TextLength
-					|| GTXB_Parent.SelectionStart >= GTXB_Parent.TextLength - 1){
+					|| (CST_TODOWN == FindChoiceRaido && GTXB_Parent.SelectionStart >= GTXB_Parent.TextLength - 1)){
 				MessageBox.Show("\"" + TargetText + "\"が見つかりません。", "検索"
 								, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return false;
