@@ -200,6 +200,43 @@ namespace Suite.Tests
 			});
 		}
 
+		[Fact]
+		public void P7_PageSetupKeepsAcceptedMarginsAndCancelChangesNothing()
+		{
+			Gui.Run(() =>
+			{
+				var e = Open();
+				var margins = Gui.Field<comPrn.SettingDoc>(e, "GCOM_SettingDoc").PageSettingObj;
+				var dialog = Gui.Field<PageSetupDialog>(Gui.Field<comPrn.PageDlg>(e, "GCOM_PageDlg"), "GDLG_PageSetup");
+				// A user's answer: the margins shown (in millimetres), some typed in, then a button.
+				string shown = null;
+				Func<Form, bool> Answer(string button, string left, string top) => f =>
+				{
+					if (f.GetType().Name != "DialogForm") return false;
+					shown = Gui.Field<Control>(dialog, "textbox_left").Text + " " + Gui.Field<Control>(dialog, "textbox_top").Text;
+					if (left != null) Gui.Field<Control>(dialog, "textbox_left").Text = left;
+					if (top != null) Gui.Field<Control>(dialog, "textbox_top").Text = top;
+					Gui.Field<Button>(dialog, button).PerformClick();
+					return true;
+				};
+				// Hundredths of an inch; the dialog's millimetres may cost one hundredth.
+				void Kept(params int[] m) => Assert.True(new[] { margins.Margins.Left, margins.Margins.Right, margins.Margins.Top, margins.Margins.Bottom }
+					.Zip(m, (got, want) => Math.Abs(got - want) <= 1).All(ok => ok), margins.Margins.ToString());
+				Gui.Answer(Answer("button_ok", null, null));
+				Gui.Click(e, "GMNI_Page");
+				Kept(200, 200, 150, 150);
+				Gui.Answer(Answer("button_ok", "30", "20"));
+				Gui.Click(e, "GMNI_Page");
+				Assert.Equal("51 38", shown);
+				Kept(118, 200, 79, 150);
+				Gui.Answer(Answer("button_cancel", "5", "5"));
+				Gui.Click(e, "GMNI_Page");
+				Assert.Equal("30 20", shown);
+				Kept(118, 200, 79, 150);
+				e.Close();
+			});
+		}
+
 		/// <summary>The PDF files cups-pdf has written so far.</summary>
 		static string[] Pdfs() => new[] { "/root/PDF", "/var/spool/cups-pdf/ANONYMOUS" }.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).ToArray();
 
