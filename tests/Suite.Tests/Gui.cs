@@ -98,7 +98,16 @@ namespace Suite.Tests
 					{
 						bool done = false;
 						Exception failed = null;
-						try { f.Invoke(new MethodInvoker(() => { try { done = steps[i](f); } catch (Exception e) { failed = e; } })); }
+						try
+						{
+							f.Invoke(new MethodInvoker(() =>
+							{
+								try { done = steps[i](f); } catch (Exception e) { failed = e; }
+								// Noted on the form's thread, before the box's caller goes on.
+								if (done && f.GetType().Name == "MessageBoxForm" && noted.Add(f))
+									lock (seen) seen.Add(Field<string>(f, "msgbox_text"));
+							}));
+						}
 						catch (Exception) { continue; }
 						if (failed != null)
 						{
@@ -108,11 +117,6 @@ namespace Suite.Tests
 							return;
 						}
 						if (!done) continue;
-						if (f.GetType().Name == "MessageBoxForm" && !noted.Contains(f))
-						{
-							noted.Add(f);
-							lock (seen) seen.Add(Field<string>(f, "msgbox_text"));
-						}
 						// Mono may drop a result set while a dialog is still opening: try again then.
 						if (!SpinWait.SpinUntil(() => f.IsDisposed || !f.Visible, 3000)) continue;
 						before.Add(f);
