@@ -2,7 +2,7 @@
 # Installs what this machine lacks, builds the eight parts and runs the tests under Xvfb.
 set -euo pipefail
 cd "$(dirname "$0")"
-packages="mono-complete xvfb xauth xdotool trayer cups printer-driver-cups-pdf poppler-utils imagemagick"
+packages="mono-complete libmonosgen-2.0-dev xvfb xauth xdotool trayer cups printer-driver-cups-pdf poppler-utils imagemagick"
 missing=$(for p in $packages; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
 if [ -n "$missing" ]; then
   apt-get update -q
