@@ -71,10 +71,10 @@ namespace comPrn
 				// Size and position are set again before every ShowDialog, so the caller's latest
 				// values always apply.
 				GDLG_PrintPreView.Location = ipnt_Position;		// 位置
-				// The line and character counters were cleared above. Without that reset, a second
-				// preview would start from where the last print or preview stopped.
 				// 出力先をプレビューにまかせる（Monoは印刷後に残った出力先を使い、プリンターへ出してしまう）
 				GSDC_SetDoc.PrintDocumentObj.PrintController = new StandardPrintController();
+				// The line and character counters were cleared above. Without that reset, a second
+				// preview would start from where the last print or preview stopped.
 				GDLG_PrintPreView.ShowDialog(iw32_Parent);
 			}
 			//	印刷メッセージの表示
