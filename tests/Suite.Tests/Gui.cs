@@ -201,12 +201,16 @@ namespace Suite.Tests
 			return lines;
 		}
 
-		static int EditorWindows()
+		static int EditorWindows() =>
+			Output("xdotool", "search --onlyvisible --name \"^Valtetra\\[\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
+
+		/// <summary>What a program prints, once it has ended.</summary>
+		public static string Output(string program, string arguments)
 		{
-			var xdotool = Process.Start(new ProcessStartInfo("xdotool", "search --onlyvisible --name \"^Valtetra\\[\"") { UseShellExecute = false, RedirectStandardOutput = true });
-			var count = xdotool.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
-			xdotool.WaitForExit();
-			return count;
+			var p = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+			var output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return output;
 		}
 
 		public static string Ini(string file, string section, string key)

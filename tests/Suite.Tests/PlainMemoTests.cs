@@ -240,14 +240,6 @@ namespace Suite.Tests
 		/// <summary>The PDF files cups-pdf has written so far.</summary>
 		static string[] Pdfs() => new[] { "/root/PDF", "/var/spool/cups-pdf/ANONYMOUS" }.Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf")).ToArray();
 
-		static string Run(string program, string arguments)
-		{
-			var p = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
-			var output = p.StandardOutput.ReadToEnd();
-			p.WaitForExit();
-			return output;
-		}
-
 		[Fact]
 		public void P8_PrintPutsEveryLineInsideTheMarginsInOrder()
 		{
@@ -266,11 +258,11 @@ namespace Suite.Tests
 				Menu(e, "GEMN_Print");
 				string text = null, pdf = null;
 				Assert.True(Gui.WaitFor(() => (pdf = Pdfs().Except(before).FirstOrDefault()) != null
-					&& (text = Run("pdftotext", "\"" + pdf + "\" -")).Contains("line 150"), 30000), "PDF from cups-pdf");
+					&& (text = Gui.Output("pdftotext", "\"" + pdf + "\" -")).Contains("line 150"), 30000), "PDF from cups-pdf");
 				Assert.Equal(Enumerable.Range(1, 150), Regex.Matches(text, @"line (\d+)").Cast<Match>().Select(m => int.Parse(m.Groups[1].Value)));
 				// Word boxes in points: inside the margins (200, 200, 150, 150 hundredths of an inch
 				// on A4), and each line below the one before it.
-				foreach (Match page in Regex.Matches(Run("pdftotext", "-bbox \"" + pdf + "\" -"), "<page.*?</page>", RegexOptions.Singleline))
+				foreach (Match page in Regex.Matches(Gui.Output("pdftotext", "-bbox \"" + pdf + "\" -"), "<page.*?</page>", RegexOptions.Singleline))
 				{
 					var words = Regex.Matches(page.Value, "xMin=\"([\\d.]+)\" yMin=\"([\\d.]+)\" xMax=\"([\\d.]+)\" yMax=\"([\\d.]+)\"").Cast<Match>()
 						.Select(m => Enumerable.Range(1, 4).Select(i => double.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToList();
