@@ -198,8 +198,7 @@ namespace comFile
             // ファイル使用中の場合
             catch (IOException e)
             {
-                // An IOException for a file that does not exist is swallowed here, leaving
-                // GFST_Text unset and no exception raised.
+                // A file that does not exist is not in use: its exception goes on to the caller.
                 if (File.Exists(FilePathName))
                 {
                     System.Windows.Forms.MessageBox.Show(
@@ -213,6 +212,7 @@ namespace comFile
                     // exception.
                     throw new Exception(e.Message);
                 }
+                throw;
             }
         }
         // ファイル作成

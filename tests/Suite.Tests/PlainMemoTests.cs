@@ -133,6 +133,9 @@ namespace Suite.Tests
 				Assert.Equal("Valtetra[ " + path, e.Text);
 				e.Close();
 				Assert.Equal("three", File.ReadAllText(path));
+				var seen = Gui.Answer(Gui.Message());
+				new EdtForm("", Path.Combine(Gui.Dir, "nope.txt"), new MemoInit(Gui.Dir));
+				Assert.StartsWith("ファイルが見つかりません", seen.Single());
 			});
 		}
 
