@@ -184,11 +184,11 @@ namespace Suite.Tests
 		/// visible window named "Valtetra[ …": an editor that cannot run shows none), and gives the
 		/// command lines of the PlainMemo processes running then, killing them.
 		/// </summary>
-		public static List<string> TakeEditors(Action start)
+		public static List<string> TakeEditors(Action start, string title = "^Valtetra\\[")
 		{
-			var before = EditorWindows();
+			var before = EditorWindows(title);
 			start();
-			Xunit.Assert.True(WaitFor(() => EditorWindows() > before, 30000), "the started PlainMemo shows its window");
+			Xunit.Assert.True(WaitFor(() => EditorWindows(title) > before, 30000), "the started PlainMemo shows its window");
 			var lines = new List<string>();
 			foreach (var p in Directory.GetDirectories("/proc").Where(d => char.IsDigit(Path.GetFileName(d)[0])))
 			{
@@ -201,8 +201,8 @@ namespace Suite.Tests
 			return lines;
 		}
 
-		static int EditorWindows() =>
-			Output("xdotool", "search --onlyvisible --name \"^Valtetra\\[\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
+		static int EditorWindows(string title) =>
+			Output("xdotool", "search --onlyvisible --name \"" + title + "\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
 
 		/// <summary>What a program prints, once it has ended.</summary>
 		public static string Output(string program, string arguments)

@@ -162,11 +162,13 @@ namespace Suite.Tests
 				Assert.Equal("bee\r\n".TrimEnd(), Box(e).Text.TrimEnd());
 				Assert.EndsWith(path, e.Text);
 				e.Close();
-				var other = TextFile("c.txt", "sea");
+				Directory.CreateDirectory(Path.Combine(Gui.Dir, "with space"));
+				var other = TextFile("with space/c d.txt", "sea");
 				var full = Open();
 				Box(full).Text = "not empty";
 				Choose(Gui.Field<OpenFileDialog>(full, "GDLG_OpenFile"), other);
-				Assert.Contains(other, Gui.TakeEditors(() => Menu(full, "GEMN_Open")).Single());
+				// The new window's title names the whole path once the file is read.
+				Assert.Contains(other, Gui.TakeEditors(() => Menu(full, "GEMN_Open"), "^Valtetra\\[ .*/with space/c d\\.txt$").Single());
 				Assert.Equal("not empty", Box(full).Text);
 				Gui.Answer(Gui.Message(DialogResult.No));
 				full.Close();

@@ -1098,7 +1098,7 @@ namespace PlainMemo
 					if( 0 < GTXB_Edit.TextLength || ! FilePathName.Equals( string.Empty ) )
 					{
 						// 上書きしない場合も含め、出力ファイル名は不要
-						ExecMemo( "\"\" " + istr_NewName );
+						ExecMemo( "\"\" \"" + istr_NewName + "\"" );
 					}
 					else
 					{
