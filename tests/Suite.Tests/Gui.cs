@@ -181,8 +181,9 @@ namespace Suite.Tests
 
 		/// <summary>
 		/// Runs the step that starts PlainMemo, waits for the started editor's window (one more
-		/// visible window named "Valtetra[ …": an editor that cannot run shows none), and gives the
-		/// command lines of the PlainMemo processes running then, killing them.
+		/// visible window whose name matches the title, by default "Valtetra[ …": an editor that
+		/// cannot run shows none), and gives the command lines of the PlainMemo processes running
+		/// then, killing them.
 		/// </summary>
 		public static List<string> TakeEditors(Action start, string title = "^Valtetra\\[")
 		{
