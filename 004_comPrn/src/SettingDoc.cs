@@ -148,6 +148,9 @@ namespace comPrn
 
 			// 印刷ドキュメントの指定
 			GPRD_Document.PrintPage += new PrintPageEventHandler(this.SetPrPage);
+
+			// 印刷の開始ごとにカウンターを初期化（プレビュー画面の印刷ボタンはダイアログを通らない）
+			GPRD_Document.BeginPrint += new PrintEventHandler(delegate(Object sender, PrintEventArgs pe) { this.ClearCounter(); });
 		}
 		// ________________________________________________________
 		#endregion
@@ -158,8 +161,8 @@ namespace comPrn
 		/// </summary>
 		public void ClearCounter()
 		{
-			// Call this before each print or preview. PrintPage never resets these counters
-			// itself.
+			// Runs at the start of every print or preview (BeginPrint). PrintPage never resets
+			// these counters itself.
 			GINT_LineCount	= 0;
 			GINT_LineIndex	= 0;
 		}

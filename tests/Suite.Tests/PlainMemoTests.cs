@@ -289,7 +289,7 @@ namespace Suite.Tests
 				var seen = Gui.Answer(Gui.Message());
 				Gui.Click(e, "GMNI_PrnView");
 				Assert.Equal("印刷するドキュメントがありません。", Assert.Single(seen));
-				Box(e).Text = "page text";
+				Box(e).Text = string.Join("\r\n", Enumerable.Range(1, 100).Select(i => "page text " + i));
 				var before = Pdfs();
 				Gui.Answer(Gui.Accept("DialogForm"));
 				Menu(e, "GEMN_Print");
@@ -305,9 +305,15 @@ namespace Suite.Tests
 					return true;
 				});
 				Gui.Click(e, "GMNI_PrnView");
-				Assert.Equal(1, pages);
+				Assert.True(pages > 1, pages.ToString());
 				Gui.Pump(5000);
 				Assert.Equal(before.Length + 1, Pdfs().Length);
+				// The preview's print button (Windows'; Mono's does nothing) prints the document again
+				// without the dialogs: every page again, not a blank one.
+				var again = new PreviewPrintController();
+				Gui.Field<comPrn.SettingDoc>(e, "GCOM_SettingDoc").PrintDocumentObj.PrintController = again;
+				Gui.Field<comPrn.SettingDoc>(e, "GCOM_SettingDoc").PrintDocumentObj.Print();
+				Assert.Equal(pages, again.GetPreviewPageInfo().Length);
 				Gui.Answer(Gui.Message(DialogResult.No));
 				e.Close();
 			});
