@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -188,6 +189,8 @@ namespace Suite.Tests
 		{
 			Gui.Run(() =>
 			{
+				// Where the decimal separator is a comma, too.
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 				var v = Start();
 				Gui.Answer(Gui.Close("OptionForm", DialogResult.Cancel, f => ((Valtetra.OptionForm)f).Position = 0));
 				Gui.Click(v, "GMNI_Option");
@@ -207,6 +210,8 @@ namespace Suite.Tests
 				var area = Screen.GetWorkingArea(new Point(0));
 				Assert.Equal(area.Location, OnNote(note, () => note.Location));
 				Assert.Equal("Pink", new IniFusenText(note.FilePathName).BackColor.Name);
+				// The next start reads the font size as it was stored.
+				Assert.Equal(11.25f, new ValtetraIni(Gui.Dir).FontInfo.Size);
 				v.Close();
 			});
 		}
@@ -292,6 +297,7 @@ namespace Suite.Tests
 		{
 			Gui.Run(() =>
 			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 				File.WriteAllText(Path.Combine(Gui.Dir, "mtfusen.ini"),
 					"[Counter]\r\nCount=3\r\n[Info]\r\nWindowWidth=200\r\nWindowHeight=100\r\nToolPath=" + Gui.Dir + "\r\nFilePath=" + Gui.Data +
 					"\r\n[Option]\r\nWindowColor=Yellow\r\nWindowPos=2\r\nFontGDI=1\r\nFontName=DejaVu Sans\r\nFontSize=9.75\r\nFontStyle=0\r\nFontUnit=3\r\nFontColor=Black\r\n");
@@ -304,6 +310,7 @@ namespace Suite.Tests
 				Assert.Null(Gui.Ini("mtfusen.ini", "Info", "WindowHeight"));
 				Assert.False(File.Exists(Path.Combine(Gui.Dir, "ValtetraCommon.dll")));
 				Assert.Equal("", Gui.Ini("mtfusen.ini", "Soft", "Version"));
+				Assert.Equal(9.75f, new ValtetraIni(Gui.Dir).FontInfo.Size);
 				var v = Start();
 				Assert.Equal("1.a.5", Gui.Ini("mtfusen.ini", "Soft", "Version"));
 				Assert.Equal("3", Gui.Ini("mtfusen.ini", "Counter", "Count"));

@@ -160,7 +160,7 @@ namespace CnvDat
 			set
 			{
 			PFLT_opt_fontSize = value;
-			POBJ_readINI.SetIniData("Option","FontSize",Convert.ToString(PFLT_opt_fontSize));
+			POBJ_readINI.SetIniData("Option","FontSize",Convert.ToString(PFLT_opt_fontSize,CultureInfo.InvariantCulture));
 			}
 			get{return PFLT_opt_fontSize;}
 		}

@@ -182,7 +182,8 @@ namespace Valtetra
 				GSTR_opt_FontName = value.Name;				// FontInfo.Name 保管
 				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"FontName",GSTR_opt_FontName);
 				GFLT_opt_FontSize = value.Size;				// FontInfo.Size 保管
-				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"FontSize",GFLT_opt_FontSize.ToString());
+				// 小数点は読込み(en-us)と同じ「.」で書く(ロケールが「,」でも)。
+				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"FontSize",GFLT_opt_FontSize.ToString(CultureInfo.InvariantCulture));
 				GINT_opt_FontStyle= (int)value.Style;		// FontInfo.Style保管
 				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"FontStyle",GINT_opt_FontStyle.ToString());
 				GINT_opt_FontUnit = (int)value.Unit;		// FontInfo.Unitを整数値変換して保管
