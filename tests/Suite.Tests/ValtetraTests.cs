@@ -147,6 +147,16 @@ namespace Suite.Tests
 				Assert.Equal("typed text\r\n", new IniFusenText(Path.Combine(Gui.Data, "mf0001.ift")).Text);
 				Assert.True(OnNote(note, () => Gui.Field<System.Windows.Forms.Timer>(note, "GTIM_Blink").Enabled));
 				Assert.True(Gui.Field<MenuItem>(v, "GMNI_Hide").Enabled);
+				// A hand-off still being written is taken once it is closed, whole.
+				using (var writer = new StreamWriter(Path.Combine(Gui.Data, "mf0000.txt")))
+				{
+					writer.Write("first half, ");
+					writer.Flush();
+					Gui.Pump(2500);
+					writer.Write("second half");
+				}
+				Assert.True(Gui.WaitFor(() => Note(v, "0002") != null), "note 0002");
+				Assert.Equal("first half, second half\r\n", new IniFusenText(Path.Combine(Gui.Data, "mf0002.ift")).Text);
 				v.Close();
 			});
 		}

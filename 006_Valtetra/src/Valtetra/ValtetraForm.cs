@@ -698,10 +698,17 @@ namespace Valtetra {
 		/// <summary>
 		/// Raised when the hand-off file in DataPath or any subfolder is created (Mono's polling
 		/// watcher reports a new file only so) or written, on the
-		/// UI thread through SynchronizingObject. One save can raise several events; each one runs
-		/// Cooperation.
+		/// UI thread through SynchronizingObject. One save can raise several events; Cooperation runs
+		/// for the first one that finds the file there and no longer open for writing.
 		/// </summary>
 		private void Create_FileSystemWatcher(object sender, System.IO.FileSystemEventArgs e) {
+			//----- 書込み中(開けない)か処理済み(削除済み)なら見送る。書込み終了のイベントで処理する -----
+			try {
+				File.Open(IniValtetra.DataPath + @"\" + CST_COOPERATION_FILE, FileMode.Open, FileAccess.Read, FileShare.None).Close();
+			} catch(IOException) {
+				return;
+			}
+
 			//----- 協調処理 -----
 			this.Cooperation();
 		}
