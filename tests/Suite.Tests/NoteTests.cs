@@ -100,6 +100,16 @@ namespace Suite.Tests
 				Assert.Equal("2", Gui.Ini("mtfusen.ini", "Counter", "Count"));
 				Assert.Equal("copy me\r\n", new IniFusenText(Path.Combine(Gui.Data, "mf0002.ift")).Text);
 				Assert.NotNull(Note(v, "0002"));
+				// A copy that fails (a file of the next number is there) leaves no gap that stops the
+				// next start from restoring later notes.
+				File.WriteAllText(Path.Combine(Gui.Data, "mf0003.ift"), "[title]\r\nTitle=left over\r\n");
+				var seen = Gui.Answer(Gui.Message());
+				Menu(note, "GMNI_Copy");
+				Assert.StartsWith("付箋紙の複製に失敗しました。", Assert.Single(seen));
+				NewNote(v, "after the gap", "0004");
+				v.Close();
+				v = Start();
+				Assert.NotNull(Note(v, "0004"));
 				v.Close();
 			});
 		}

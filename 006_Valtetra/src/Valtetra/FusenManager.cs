@@ -211,6 +211,9 @@ namespace Valtetra
 			}
 
 
+			// 作成に失敗しても起動時の読み込みがこの番号で止まらないよう、先に欠番(2)として記載する。
+			InsertFusenKey(Key, "mf" + Key + ".ift", 2);
+
 			// 新規の付箋紙生成開始。
 			try
 			{
@@ -353,9 +356,11 @@ namespace Valtetra
 				{
 					throw UAE;
 				}
-				catch(Exception)
+				catch(Exception Ex)
 				{
-					// pass.
+					// 読めなかった付箋紙を知らせる(INIの記載は残るので、次回の起動時にまた読み込む)。
+					MessageBox.Show("付箋紙の読み込みに失敗しました。\r\n"+Loc+"\r\n詳細："+Ex.Message,
+									"Valtetra", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 
 				// 次キーへ。ただし、ひとつ前のキーは欠番として記憶しない。
@@ -625,6 +630,8 @@ namespace Valtetra
 			FusenCount++;
 			// A clone always takes a new counter number and never reuses a free slot from Delete.
 			string key = Int2Str4ColumnZ(FusenCount);
+			// 複製に失敗しても起動時の読み込みがこの番号で止まらないよう、先に欠番(2)として記載する。
+			InsertFusenKey(key, "mf" + key + ".ift", 2);
 			
 			// 複製開始。
 			try
