@@ -372,6 +372,7 @@ namespace Valtetra
 			OptionForm frm = new OptionForm();                          // 一時基礎情報入力フォーム作成
 			VersionForm ver = new VersionForm();                        // バージョンフォーム作成
 			ini_Valtetra.Version = ver.Version;                           // バージョン番号取得 
+			ver.Dispose();
 			ver = null;                                                 // バージョンフォーム破棄
 			ini_Valtetra.ToolPath = Path.GetDirectoryName(Application.ExecutablePath);    // ツール格納ディレクトリ取得
 			ini_Valtetra.DataPath = (Path.GetDirectoryName(Application.ExecutablePath) + @"\data");  // データ格納ディレクトリ取得

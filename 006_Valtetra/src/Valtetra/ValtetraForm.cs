@@ -613,8 +613,9 @@ namespace Valtetra {
 
 			//----- 終了処理 -----
 			frmOption.Close();
-			// The dialog is closed explicitly after ShowDialog, on the OK path and the cancel path
-			// alike.
+			// The dialog is closed and disposed after ShowDialog (a modal form is not disposed by
+			// closing), on the OK path and the cancel path alike.
+			frmOption.Dispose();
 			frmOption = null;
 
 		}
@@ -634,6 +635,7 @@ namespace Valtetra {
 
 
 			//----- 終了処理 -----
+			frmDeleteList.Dispose();
 			frmDeleteList = null;
 		}
 
@@ -648,6 +650,7 @@ namespace Valtetra {
 			VersionForm frmVersion = new VersionForm();
 
 			frmVersion.ShowDialog(this);
+			frmVersion.Dispose();
 			frmVersion = null;
 		}
 
