@@ -101,6 +101,7 @@ namespace Suite.Tests
 		{
 			Gui.Run(() =>
 			{
+				Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 				File.WriteAllText(Path.Combine(Gui.Dir, "mtedit.ini"),
 					"[Info]\r\nWindowWidth=300\r\nWindowHeight=200\r\nWindowX=10\r\nWindowY=20\r\nToolPath=" + Gui.Dir + "\r\nFilePath=" + Gui.Data +
 					"\r\nLastPath=/tmp\r\nWordWrap=False\r\n[Option]\r\nWindowColor=White\r\nFontGDI=1\r\nFontName=DejaVu Sans\r\nFontSize=10.5\r\nFontStyle=0\r\nFontUnit=3\r\nFontColor=Black\r\n");
@@ -115,6 +116,7 @@ namespace Suite.Tests
 				Assert.Null(Gui.Ini("mtedit.ini", "Info", "LastPath"));
 				Assert.False(File.Exists(Path.Combine(Gui.Dir, "ValtetraCommon.dll")));
 				Assert.Equal("", Gui.Ini("mtedit.ini", "Soft", "Version"));
+				Assert.Equal(10.5f, new MemoInit(Gui.Dir).FontInfo.Size);
 			});
 		}
 
@@ -442,6 +444,8 @@ namespace Suite.Tests
 		{
 			Gui.Run(() =>
 			{
+				// Where the decimal separator is a comma, too.
+				Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 				var e = Open();
 				Gui.Click(e, "GMNI_RTurn");
 				Assert.True(Box(e).WordWrap);
@@ -451,12 +455,12 @@ namespace Suite.Tests
 					var o = (OptForm)f;
 					o.BackGroundColor = Color.Honeydew;
 					o.FontColor = Color.DarkRed;
-					o.FontInfo = new Font("DejaVu Sans", 13f, FontStyle.Bold);
+					o.FontInfo = new Font("DejaVu Sans", 13.5f, FontStyle.Bold);
 				}));
 				Gui.Click(e, "GMNI_Option");
 				Assert.Equal("Honeydew", Gui.Ini("mtedit.ini", "Option", "WindowColor"));
 				Assert.Equal("DarkRed", Gui.Ini("mtedit.ini", "Option", "FontColor"));
-				Assert.Equal("13", Gui.Ini("mtedit.ini", "Option", "FontSize"));
+				Assert.Equal(13.5f, new MemoInit(Gui.Dir).FontInfo.Size);
 				Assert.Equal("1", Gui.Ini("mtedit.ini", "Option", "FontStyle"));
 				Assert.Equal(Color.Honeydew, Box(e).BackColor);
 				e.Close();

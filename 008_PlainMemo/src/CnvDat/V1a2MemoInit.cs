@@ -203,7 +203,7 @@ namespace CnvDat
 			set
 			{
 				this.PFLT_opt_fontSize = value;
-				this.POBJ_readINI.SetIniData("Option","FontSize",PFLT_opt_fontSize.ToString());
+				this.POBJ_readINI.SetIniData("Option","FontSize",PFLT_opt_fontSize.ToString(CultureInfo.InvariantCulture));
 			}
 		}
 

@@ -206,7 +206,8 @@ namespace PlainMemo
 				GSTR_opt_FontName = value.FontFamily.GetName(0);
 				GRIN_IniFile.SetIniData(CST_SECTION_OPTION, CST_ENTRY_FONTNAME, GSTR_opt_FontName);
 				GFLT_opt_FontSize = value.Size;
-				GRIN_IniFile.SetIniData(CST_SECTION_OPTION, CST_ENTRY_FONTSIZE, GFLT_opt_FontSize.ToString());
+				// 小数点は読込み(en-us)と同じ「.」で書く(ロケールが「,」でも)
+				GRIN_IniFile.SetIniData(CST_SECTION_OPTION, CST_ENTRY_FONTSIZE, GFLT_opt_FontSize.ToString(System.Globalization.CultureInfo.InvariantCulture));
 				GINT_opt_FontStyle = (int)value.Style;
 				GRIN_IniFile.SetIniData(CST_SECTION_OPTION, CST_ENTRY_FONTSTYLE, GINT_opt_FontStyle.ToString());
 				GINT_opt_FontUnit = (int)value.Unit;
