@@ -136,7 +136,8 @@ namespace Suite.Tests
 				e.Close();
 				Assert.Equal("three", File.ReadAllText(path));
 				var seen = Gui.Answer(Gui.Message());
-				new EdtForm("", Path.Combine(Gui.Dir, "nope.txt"), new MemoInit(Gui.Dir));
+				// Run as Main runs it: the form closes once it is shown, and Run ends without an error.
+				Application.Run(new EdtForm("", Path.Combine(Gui.Dir, "nope.txt"), new MemoInit(Gui.Dir)));
 				Assert.StartsWith("ファイルが見つかりません", seen.Single());
 			});
 		}

@@ -127,13 +127,14 @@ namespace PlainMemo
 				try
 				{
 					// ReadFile has already shown a message for the I/O errors it knows and
-					// rethrows them. Any failure here, known or not, ends in Close.
+					// rethrows them. Any failure here, known or not, ends in Close once the form
+					// is shown (a Close here would dispose the form that Main is about to run).
 					ReadFile( istr_FilePathName );
 				}
 				catch
 				{
-					// 読込エラー時はテキストが表示されないので、閉じる。
-					this.Close();
+					// 読込エラー時はテキストが表示されないので、表示されたら閉じる。
+					this.Shown += new EventHandler( delegate( Object sender , EventArgs e ) { this.Close(); } );
 				}
 			}
 
