@@ -343,6 +343,21 @@ namespace Suite.Tests
 				e.Close();
 				Assert.Equal("saved", File.ReadAllText(path));
 				Assert.Equal("33", Gui.Ini("mtedit.ini", "Info", "WindowX"));
+				// 「はい」 and then no file chosen: the window stays, with its text.
+				e = Open();
+				Box(e).Text = "not saved yet";
+				var save = Gui.Field<SaveFileDialog>(e, "GDLG_SaveFile");
+				Gui.Answer(Gui.Message(DialogResult.Yes), f =>
+				{
+					if (f != Gui.Field<Form>(save, "form")) return false;
+					Gui.Field<Button>(save, "cancelButton").PerformClick();
+					return true;
+				});
+				e.Close();
+				Assert.False(e.IsDisposed);
+				Assert.Equal("not saved yet", Box(e).Text);
+				Gui.Answer(Gui.Message(DialogResult.No));
+				e.Close();
 			});
 		}
 

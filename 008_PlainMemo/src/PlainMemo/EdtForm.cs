@@ -1030,6 +1030,12 @@ namespace PlainMemo
 					// This goes through the menu item, so it follows the same rules as an
 					// overwrite save, including save-as for untitled or read-only files.
 					GEMN_UpDate.ClickOn();
+					// 保存されなかった（失敗した、名前をつけて保存を取り消した）なら閉じない
+					if( GTXB_Edit.Modified )
+					{
+						e.Cancel = true;
+						return;
+					}
 				}
 				else if( DialogResult.Cancel == IDialogResult )
 				{
