@@ -196,8 +196,20 @@ namespace Suite.Tests
 				Assert.Equal(path, e.FilePathName);
 				Box(e).Text = "fresher";
 				Menu(e, "GEMN_UpDate");
+				// 名前をつけて保存 where no file can be made says so; the text then counts as untitled.
+				var seen = Gui.Answer(Gui.Message());
+				Choose(Gui.Field<SaveFileDialog>(e, "GDLG_SaveFile"), "/sys/denied.txt");
+				Gui.Click(e, "GMNI_Save");
+				Assert.StartsWith("アクセスできません。", Assert.Single(seen));
+				Assert.Equal("", e.FilePathName);
+				var again = Path.Combine(Gui.Dir, "again.txt");
+				File.Delete(again);
+				Choose(Gui.Field<SaveFileDialog>(e, "GDLG_SaveFile"), again);
+				Menu(e, "GEMN_UpDate");
+				Assert.Equal("Valtetra[ " + again, e.Text);
 				e.Close();
 				Assert.Equal("fresher", File.ReadAllText(path));
+				Assert.Equal("fresher", File.ReadAllText(again));
 				// Closing a changed untitled text with 「はい」 saves it as well.
 				e = Open();
 				Box(e).Text = "kept on close";

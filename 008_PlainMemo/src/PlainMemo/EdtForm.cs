@@ -1216,20 +1216,24 @@ namespace PlainMemo
 					GCOM_TextFile.Text = GTXB_Edit.Text;
 					GCOM_TextFile.WriteText();
 				}
+				// 作れなかったファイルは保存先にしない（元のファイルは閉じたので、無題に戻る）。
 				catch( FileNotFoundException )
 				{
 					MessageBox.Show( "ファイルが見つかりません。\r\n保存処理を中断します。" , "名前を付けて保存" , MessageBoxButtons.OK , MessageBoxIcon.Warning );
+					GCOM_TextFile = null;
 					return;
 				}
 				catch( DirectoryNotFoundException )
 				{
 					MessageBox.Show( "フォルダーが見つかりません。\r\n保存処理を中断します。" , "名前を付けて保存" , MessageBoxButtons.OK , MessageBoxIcon.Warning );
+					GCOM_TextFile = null;
 					return;
 				}
 				catch( UnauthorizedAccessException err )
 				{
 					MessageBox.Show( "アクセスできません。保存処理を中断します。\r\n詳細：" + err.Message , "名前を付けて保存" , MessageBoxButtons.OK , MessageBoxIcon.Warning );
-					throw;
+					GCOM_TextFile = null;
+					return;
 				}
 				catch( ObjectDisposedException err )
 				{
@@ -1240,6 +1244,7 @@ namespace PlainMemo
 				catch( IOException err )
 				{
 					MessageBox.Show( "ファイルにアクセスできません。\r\n保存処理を中断します。\r\n詳細：" + err.Message , "名前を付けて保存" , MessageBoxButtons.OK , MessageBoxIcon.Warning );
+					GCOM_TextFile = null;
 					return;
 				}
 				// 保存完了後の処理を呼び出す（保存後の処理は関数の外側に実装する）
