@@ -462,6 +462,20 @@ namespace Suite.Tests
 				seen = Gui.Answer(Gui.Message());
 				find.GBTN_Next.PerformClick();
 				Assert.Equal("\"apple\"が見つかりません。", Assert.Single(seen));
+				// Down from just before a one-character match at the end finds it.
+				box.Text = "abc abc";
+				box.Select(6, 0);
+				find.TargetText = "c";
+				find.GBTN_Next.PerformClick();
+				Assert.Equal(6, box.SelectionStart);
+				// 全て置換 takes the replace dialog's text, also with the find dialog shown last and empty.
+				Gui.Click(e, "GMNI_Replace");
+				replace.TargetText = "abc";
+				replace.ReplaceText = "x";
+				find.TargetText = "";
+				Gui.Click(e, "GMNI_Find");
+				replace.GBTN_ReplaceAll.PerformClick();
+				Assert.Equal("x x", box.Text);
 				Gui.Answer(Gui.Message(DialogResult.No));
 				e.Close();
 			});

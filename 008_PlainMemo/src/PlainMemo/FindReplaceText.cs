@@ -14,7 +14,7 @@ namespace PlainMemo
 		private TextBox GTXB_Parent;
 		/// <summary>
 		/// True makes TargetText read and write the find dialog; false makes it use the replace
-		/// dialog. The Show and NextFind methods set it.
+		/// dialog. The Show and NextFind methods and the dialogs' buttons set it.
 		/// </summary>
 		private bool GBOL_FindReplace;
 		private FindForm GFRM_Find;
@@ -116,7 +116,7 @@ namespace PlainMemo
 		{
 			// 末尾からは下へは探せない（上へはTopSrchWordが判断する）
 			if(0 >= GTXB_Parent.TextLength
-					|| (CST_TODOWN == FindChoiceRaido && GTXB_Parent.SelectionStart >= GTXB_Parent.TextLength - 1)){
+					|| (CST_TODOWN == FindChoiceRaido && GTXB_Parent.SelectionStart >= GTXB_Parent.TextLength)){
 				MessageBox.Show("\"" + TargetText + "\"が見つかりません。", "検索"
 								, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return false;
@@ -181,6 +181,8 @@ namespace PlainMemo
 
 		private void FindNext(object sender, EventArgs e)
 		{
+			// 押されたボタンの画面の文字列で探す
+			GBOL_FindReplace = (GFRM_Find.GBTN_Next == sender);
 			if(PreCheck()){
 				FindNextWord();
 			}
@@ -190,6 +192,8 @@ namespace PlainMemo
 		{
 			int li_Pos;
 
+			// 置換画面の文字列で探す
+			GBOL_FindReplace = false;
 			if(PreCheck()){
 				// Replaces only when the selection is exactly the target text. Otherwise the click
 				// just moves to the next match.
@@ -214,6 +218,8 @@ namespace PlainMemo
 
 		private void FindReplAll(object sender, EventArgs e)
 		{
+			// 置換画面の文字列で置き換える（検索画面の文字列は空のことがある）
+			GBOL_FindReplace = false;
 			if(0 >= GTXB_Parent.TextLength){
 				return;
 			}
