@@ -929,7 +929,8 @@ namespace PlainMemo
 			catch( System.Exception err )
 			{
 				MessageBox.Show( "許可されない例外が発生しました。Metick連携機能を使用不可にします。\r\n詳細：" + err.Message , "PlainMemo" , MessageBoxButtons.OK , MessageBoxIcon.Warning );
-				// 最低限のメニューを追加しておく。
+				// 最低限のメニューを追加しておく（MakeOperatMenuで追加済みなら二重にしない）。
+				GEMN_UpDate.Click -= new System.EventHandler( Click_UpDateMenu );
 				GEMN_UpDate.Click += new System.EventHandler( Click_UpDateMenu );
 				// After an add-in failure the DataPath check below is skipped.
 				return;
@@ -967,9 +968,8 @@ namespace PlainMemo
 			catch( System.Exception err )
 			{
 				MessageBox.Show( "許可されない例外が発生しました。Metick連携機能を使用不可にします。\r\n詳細：" + err.Message , "PlainMemo" , MessageBoxButtons.OK , MessageBoxIcon.Warning );
-				// Returning true on an add-in failure also makes ReadFile skip its own read. The
-				// box is then filled with whatever GSTR_OriginalText held before.
-				return true;
+				// With the add-in off, ReadFile reads the file itself.
+				return false;
 			}
 			return false;
 		}
@@ -1696,16 +1696,16 @@ namespace PlainMemo
 			string[] istr_FileName = ( string[] ) e.Data.GetData( DataFormats.FileDrop );
 
 			// The comparison is case-sensitive, so only a lowercase ".txt" extension is read. Only
-			// the first dropped file is used, and other drops are ignored.
-			if( ".txt" == System.IO.Path.GetExtension( istr_FileName[0] ) )
+			// the first dropped file is used, and other drops (also data that is no file) are ignored.
+			if( null != istr_FileName && ".txt" == System.IO.Path.GetExtension( istr_FileName[0] ) )
 			{
-				// 序文がないなら、この画面で読み込む
-				if( 0 >= GTXB_Edit.TextLength )
+				// 序文もファイルもないなら、この画面で読み込む（開くと同じ）
+				if( 0 >= GTXB_Edit.TextLength && FilePathName.Equals( string.Empty ) )
 				{					
 					ReadFile( istr_FileName[0] );
 				}
-				// 序文があるなら、上書きしない
-				else if( 0 < GTXB_Edit.TextLength )
+				// 序文かファイルがあるなら、上書きしない
+				else
 				{
 					// The new instance gets edit mode "0" and the quoted path. A non-empty edit
 					// mode makes AddPlugIn hand the add-in the Exit handler rather than AfterSave.

@@ -360,6 +360,8 @@ namespace PlainMemo
 				// mtedit.ini更新
 				GRIN_IniFile.SetIniData(CST_SECTION_PLUGIN + lstr_Param[0], CST_ENTRY_PLGINNAME, istr_NameNew);
 			}catch(System.ArgumentException e){
+				// 変更できなかったプラグインは元の名前のまま残す
+				GHAS_PlugInS.Add(istr_NameOld, lstr_Param);
 				MessageBox.Show("二重登録が発生しました。\r\n詳細："+e.Message, "PlainMemo"
 								, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}

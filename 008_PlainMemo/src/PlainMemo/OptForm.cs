@@ -212,16 +212,17 @@ namespace PlainMemo
 			// A VerForm is created only to read SoftVersion, and it is never shown.
 			VerForm ofo_Ver = new VerForm();
 			mit_Info.Version = ofo_Ver.SoftVersion;
+			ofo_Ver.Dispose();
 			ofo_Ver = null;
 
 			//ウィンドウの部分的なデフォルト値を定義
 			if(Point.Empty == mit_Info.Position)
 			{
 				int oint_X,oint_Y;
-				// Half of Right minus half of Width. For a 1920x1040 area at the origin:
+				// Left and Right, less half of Width, halved. For a 1920x1040 area at the origin:
 				// X=(1920-960)/2=480, Y=(1040-520)/2=260, which centres a half-size window.
-				oint_X = (oRect.Right - oRect.Width/2)/2;
-				oint_Y = (oRect.Bottom - oRect.Height/2)/2;
+				oint_X = (oRect.Left + oRect.Right - oRect.Width/2)/2;
+				oint_Y = (oRect.Top + oRect.Bottom - oRect.Height/2)/2;
 
 				mit_Info.Position = new Point(oint_X,oint_Y);
 			}
@@ -256,6 +257,7 @@ namespace PlainMemo
 
 			//初回起動しないフラグをたてて、オプションフォーム破棄
 			mit_Info.Initial = true;
+			ofo_Opt.Dispose();
 			ofo_Opt = null;
 		}
 		#endregion
