@@ -245,7 +245,7 @@ namespace ElviLio
             {
                 // Looks only at the last four characters. If the path already ends in "data" it is
                 // used as it is; otherwise "\data" is appended.
-                if(-1 == istr_DataPath.LastIndexOf("data",istr_DataPath.Length - 1,4))
+                if(!istr_DataPath.EndsWith("data"))
                 {
                     STR_DataPath = istr_DataPath + @"\data";
                     DEC_Directory = new DirectoryInfo(STR_DataPath);		//dataパス
@@ -610,6 +610,7 @@ namespace ElviLio
         private void Click_ReadMenu(object sender,EventArgs e)
         {
             GFRM_FusenList = new ListForm(GSTR_DataPath);
+            ListForm FusenList = GFRM_FusenList;
             GFRM_FusenList.InsertButton.Click += new EventHandler(Click_InsertBtn);
             GFRM_FusenList.Location = ChildLocation;
             try
@@ -620,6 +621,11 @@ namespace ElviLio
             catch(Exception Ex)
             {
                 MessageBox.Show("読み込みダイアログの表示に失敗しました。\r\n詳細情報：" + Ex.Message,"Valtetra Plugin",MessageBoxButtons.OK,MessageBoxIcon.Error);
+            }
+            // 挿入位置の指定を待っていなければ（閉じた・挿入した）、ダイアログを破棄する
+            if(null == GFRM_Message)
+            {
+                FusenList.Dispose();
             }
         }
         /// <summary>
