@@ -34,8 +34,8 @@ namespace comPrn
 		/// </summary>
 		private int				GINT_LineIndex;
 		/// <summary>
-		/// A null array or a blank first line is treated as no text at all, even when later lines
-		/// hold text.
+		/// A null array or a single blank line is treated as no text at all; a blank first line
+		/// followed by more lines is text.
 		/// </summary>
 		private string[]		GSTR_TextLines;
 		// ________________________________________________________
@@ -183,8 +183,8 @@ namespace comPrn
 			{
 				return 0;
 			}
-			// テキストが無い場合
-			else if(GSTR_TextLines[0] == "" || GSTR_TextLines[0] == null)
+			// テキストが無い場合（空行ひとつだけ）
+			else if(1 == GSTR_TextLines.Length && (GSTR_TextLines[0] == "" || GSTR_TextLines[0] == null))
 			{
 				return 0;
 			}
@@ -213,8 +213,8 @@ namespace comPrn
 			{
 				return 0;
 			}
-			// テキストが無い場合
-			else if(GSTR_TextLines[0] == "" || GSTR_TextLines[0] == null)
+			// テキストが無い場合（空行ひとつだけ）
+			else if(1 == GSTR_TextLines.Length && (GSTR_TextLines[0] == "" || GSTR_TextLines[0] == null))
 			{
 				return 0;
 			}
@@ -263,10 +263,10 @@ namespace comPrn
 			}
 
 			// ページ単位に印刷する最大行数の初期化とエラー処理
-			if(GSTR_TextLines[0].Length > 0)
+			if(0 < GetTextLineCnt())
 			{
-			// Lines per page is margin height divided by line height. If the first line is empty,
-			// this stays 0 and nothing is drawn.
+			// Lines per page is margin height divided by line height. With no text this stays 0
+			// and nothing is drawn.
 			intLinesPerPage = (int) (ppe.MarginBounds.Height	/ FontInfo.GetHeight(ppe.Graphics));
 			}
 			try

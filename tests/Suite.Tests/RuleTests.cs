@@ -96,6 +96,14 @@ namespace Suite.Tests
 				} while (page.HasMorePages && pages < 50);
 				Assert.False(page.HasMorePages);
 				Assert.Equal(3, Gui.Field<int>(doc, "GINT_LineCount"));
+				// A text that begins with a blank line is printed, blank line and all.
+				doc.Text = new[] { "", "after a blank line" };
+				doc.ClearCounter();
+				Assert.Equal(2, doc.GetTextLineCnt());
+				page = new PrintPageEventArgs(g, margins, new Rectangle(0, 0, 827, 1169), new PageSettings());
+				Gui.Call(doc, "SetPrPage", doc, page);
+				Assert.False(page.HasMorePages);
+				Assert.Equal(2, Gui.Field<int>(doc, "GINT_LineCount"));
 			}
 			doc.Text = new[] { "" };
 			Assert.Equal(0, doc.GetTextLineCnt());
