@@ -9,28 +9,28 @@ namespace comColor
 
 		public static Color GetKnownName(string istr_KnownName)
 		{
-			//----------------------计算R----------------------------------
-			int r;
+			//----------------------计算A----------------------------------
+			int a;
 
 			// Input must hold at least eight characters, or Substring throws.
-			r = Hex2Int(istr_KnownName.Substring(0,2));
+			a = Hex2Int(istr_KnownName.Substring(0,2));
+
+			//----------------------计算R----------------------------------
+			int r;
+			r = Hex2Int(istr_KnownName.Substring(2,2));
 
 			//----------------------计算G----------------------------------
 			int g;
-			g = Hex2Int(istr_KnownName.Substring(2,2));
+			g = Hex2Int(istr_KnownName.Substring(4,2));
 
 			//----------------------计算B----------------------------------
 			int b;
-			b = Hex2Int(istr_KnownName.Substring(4,2));
-
-			//----------------------计算A----------------------------------
-			int a;
-			a = Hex2Int(istr_KnownName.Substring(6,2));
+			b = Hex2Int(istr_KnownName.Substring(6,2));
 
 
 			// FromArgb takes alpha first, so the first pair becomes alpha and the last pair
 			// becomes blue.
-			return Color.FromArgb(r,g,b,a);
+			return Color.FromArgb(a,r,g,b);
 		}
 
 		private static int Hex2Int(string istr_Value)

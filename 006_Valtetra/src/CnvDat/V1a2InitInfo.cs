@@ -353,15 +353,15 @@ namespace CnvDat
 		{
 			// The en-us format is used so that a size written as "10.5" parses the same whatever
 			// the machine's locale is.
-			NumberFormatInfo dtf = new CultureInfo("en-us", false).NumberFormat;	// プロパティ経路。
+			NumberFormatInfo nfi = new CultureInfo("en-us", false).NumberFormat;	// プロパティ経路。
 
 			WindowColor  = POBJ_readINI.GetIniData("Option","WindowColor");
 			WindowPos    = Convert.ToInt32(POBJ_readINI.GetIniData("Option","WindowPos"));
 			FontGDI      = Convert.ToByte(POBJ_readINI.GetIniData("Option","FontGDI"));
 			FontName     = POBJ_readINI.GetIniData("Option","FontName");
-			// FontSize must use a dot as the decimal separator, because dtf fixes the parse format
+			// FontSize must use a dot as the decimal separator, because nfi fixes the parse format
 			// to en-us.
-			FontSize     =(float)(Convert.ToSingle(POBJ_readINI.GetIniData("Option","FontSize"),dtf));
+			FontSize     =Convert.ToSingle(POBJ_readINI.GetIniData("Option","FontSize"),nfi);
 			FontStyle    = Convert.ToInt32(POBJ_readINI.GetIniData("Option","FontStyle"));
 			FontUnit     = Convert.ToInt32(POBJ_readINI.GetIniData("Option","FontUnit"));
 			FontColor    = POBJ_readINI.GetIniData("Option","FontColor");
@@ -377,20 +377,20 @@ namespace CnvDat
 		private Color Known2Color(string istr_Value)
 		{
 			// #ffffff00 の前半(ff:色成分表現1バイト)部分を取り出す(ff)。
-			int R = Hex2Int(istr_Value.Substring(0,2));	// 赤色成分を16進数で表現した1バイトを10進数に変換して取り込む。
+			int A = Hex2Int(istr_Value.Substring(0,2));	// 透過値を16進数で表現した1バイトを10進数に変換して取り込む。
 
 			// #ffffff00 の中央(ff)部分を取り出す。
-			int G = Hex2Int(istr_Value.Substring(2,2));	// 緑色成分を16進数で表現した1バイトを10進数に変換して取り込む。
+			int R = Hex2Int(istr_Value.Substring(2,2));	// 赤色成分を16進数で表現した1バイトを10進数に変換して取り込む。
 
 			// #ffffff00 の後半(ff)部分を取り出す。
-			int B = Hex2Int(istr_Value.Substring(4,2));	// 青色成分を16進数で表現した1バイトを10進数に変換して取り込む。
+			int G = Hex2Int(istr_Value.Substring(4,2));	// 緑色成分を16進数で表現した1バイトを10進数に変換して取り込む。
 
 			// #ffffff00 の最後尾(00)分を取り出す。
-			int T = Hex2Int(istr_Value.Substring(6,2));	// 透過値を16進数で表現した1バイトを10進数に変換して取り込む。
+			int B = Hex2Int(istr_Value.Substring(6,2));	// 青色成分を16進数で表現した1バイトを10進数に変換して取り込む。
 
 			// The string must hold at least 8 characters. Substring throws
 			// ArgumentOutOfRangeException on anything shorter.
-			return (Color.FromArgb(R, G, B, T));
+			return (Color.FromArgb(A, R, G, B));
 		}
 
 

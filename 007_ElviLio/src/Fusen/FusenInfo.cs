@@ -13,7 +13,7 @@ namespace Fusen
 	/// </remarks>
 	public class FusenInfo
 	{
-		#region merber declare
+		#region member declare
 		/// <summary>
 		/// Full path of the note's settings file; it is also the file handed to the INI helper in
 		/// the constructor.
@@ -426,20 +426,20 @@ namespace Fusen
         {
             // Needs at least eight hex digits and reads them two at a time. For example,
             // "ff80000a" gives the values 255, 128, 0 and 10 in the order the pairs appear.
-            int int_Red = Hex2Int(istr_Value.Substring(0,2));
-            int int_Green = Hex2Int(istr_Value.Substring(2,2));
-            int int_Blue = Hex2Int(istr_Value.Substring(4,2));
-            int int_Alpha = Hex2Int(istr_Value.Substring(6,2));
-            return Color.FromArgb(int_Red,int_Green,int_Blue,int_Alpha);
+            int int_Alpha = Hex2Int(istr_Value.Substring(0,2));
+            int int_Red = Hex2Int(istr_Value.Substring(2,2));
+            int int_Green = Hex2Int(istr_Value.Substring(4,2));
+            int int_Blue = Hex2Int(istr_Value.Substring(6,2));
+            return Color.FromArgb(int_Alpha,int_Red,int_Green,int_Blue);
         }
         private int Hex2Int(string istr_Value)              //２桁16進数文字列を10進の数値に変換
         {
-            int int_foo,int_bar;
-            int_foo = Str2Int(istr_Value.Substring(0,1));
-            int_bar = Str2Int(istr_Value.Substring(1,1));
+            int int_High,int_Low;
+            int_High = Str2Int(istr_Value.Substring(0,1));
+            int_Low = Str2Int(istr_Value.Substring(1,1));
             // Combines two digits as high times 16 plus low; for example, "8a" gives 8 * 16 + 10 =
             // 138.
-            return (int_foo * 16 + int_bar);
+            return (int_High * 16 + int_Low);
         }                
         private int Str2Int(string istr_Value)              //16進数文字列を10進数の数値に変換
         {
