@@ -232,13 +232,11 @@ namespace comFile
         // ファイル読み込み（ファイルストリームは開いたまま）
         public void ReadText()
         {
-            string strBuff = string.Empty;
             // The reader reads from the stream's current position, so a second call returns only
             // what lies after the first read.
             StreamReader objStrmRdr =
                 new StreamReader(GFST_Text, GECD_Text);
-            strBuff = objStrmRdr.ReadToEnd();
-            Text = strBuff;
+            Text = objStrmRdr.ReadToEnd();
         }
         // ファイル書き込み（ファイルストリームは開いたまま）
         public void WriteText()
@@ -253,7 +251,7 @@ namespace comFile
             // FileStream stays open for later reads or writes.
             objStrmWri.Flush();
         }
-        // ファイルＱｌｏｓｅ
+        // ファイルＣｌｏｓｅ
         public void Close()
         {
             // Closing the stream releases the FileShare.None lock taken in FileOpen; until then no

@@ -21,7 +21,7 @@ namespace comINI
 
         private String GSTR_IniFilePath;
         private bool GBOL_FileFound;
-        private UInt32 GUINT_EntryLength = ((UInt32)0);
+        private UInt32 GUINT_EntryLength = 0;
 
         #endregion
 
