@@ -491,7 +491,7 @@ namespace Fusen
 		public void SetDefaultForm(int iint_Pos, Color iclr_Backcolor) {
 
 			// 画面表示サイズと表示位置
-			SizePoint		= ChoisePos2Size(iint_Pos);
+			SizePoint		= ChoicePos2Size(iint_Pos);
 
 			// 背景色（強制的に）
 			BackGroundColor	= iclr_Backcolor;
@@ -552,7 +552,7 @@ namespace Fusen
 		/// </summary>
 		/// <param name="iint_Pos">指定位置</param>
 		/// <returns>付箋サイズ・位置情報</returns>
-		private Rectangle ChoisePos2Size(int iint_Pos) {
+		private Rectangle ChoicePos2Size(int iint_Pos) {
 
 			Point		PNT_Point		= new Point(0);
 			// The working area of the screen holding point (0,0) is used, so notes are placed on
@@ -651,10 +651,9 @@ namespace Fusen
 			this.GFSW_File.EnableRaisingEvents = false;
 
 			// 自クラスの位置と大きさをiftファイルの値として更新
-			Rectangle RCT_SizePoint	= Bounds;
 			// Storing the current bounds through SizePoint keeps the window size and place in the
 			// data object on close.
-			SizePoint = RCT_SizePoint;
+			SizePoint = Bounds;
 		}
 
 		#endregion

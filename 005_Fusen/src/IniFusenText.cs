@@ -150,8 +150,8 @@ namespace Fusen {
 			// Any coordinate still at CST_EMPTY_INT (-1) means that key could not be read, and
 			// Rectangle.Empty tells the caller to use its own placement.
 			get {
-				if(-1 == GINT_window_Width || -1 == GINT_window_Height||
-				   -1 == GINT_window_X || -1 == GINT_window_Y) {
+				if(CST_EMPTY_INT == GINT_window_Width || CST_EMPTY_INT == GINT_window_Height||
+				   CST_EMPTY_INT == GINT_window_X || CST_EMPTY_INT == GINT_window_Y) {
 					return System.Drawing.Rectangle.Empty;
 				}
 				return new System.Drawing.Rectangle(GINT_window_X, GINT_window_Y,
@@ -247,9 +247,9 @@ namespace Fusen {
 			// If any font entry still holds its read-failure value (-1, or 3 for the GDI byte),
 			// null is returned and the caller keeps its own font.
 			get {
-				if(GSTR_font_Name.Equals(CST_EMPTY_STRING) || -1 == GFLT_font_Size ||
-				   -1 == GINT_font_Style || -1 == GINT_font_Unit ||
-				   3 == GBYT_font_GDI) {
+				if(GSTR_font_Name.Equals(CST_EMPTY_STRING) || CST_EMPTY_INT == GFLT_font_Size ||
+				   CST_EMPTY_INT == GINT_font_Style || CST_EMPTY_INT == GINT_font_Unit ||
+				   CST_EMPTY_BYTE == GBYT_font_GDI) {
 					return null;
 				} else {
 					return new System.Drawing.Font(GSTR_font_Name, GFLT_font_Size,
