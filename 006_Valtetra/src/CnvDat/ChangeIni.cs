@@ -28,8 +28,7 @@ namespace CnvDat
 			//
 			// A. 変換元--「バージョン1.2.0.2以前」
 			//
-			int Swt = iint_Version;
-			switch (Swt)
+			switch (iint_Version)
 			{
 				// V1a2InitInfo keeps only the directory of this path, so the file read is
 				// mtfusen.ini inside istr_ToolPath.

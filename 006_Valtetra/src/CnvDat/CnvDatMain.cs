@@ -33,13 +33,13 @@ namespace CnvDat {
 		public static int CnvVersion(string istr_Version) {
 
 			//----- タグがないものは初期版 -----
-			if(istr_Version.Equals("Nothing")) {
+			if(istr_Version.Equals(ChangeIni.CST_EMPTY_STRING)) {
 				//無印はc_1.a.0
-				return 1;
+				return ChangeIni.CST_BEFORE_1A2;
 			} else {
 				// Any tag other than "Nothing", including an empty one, counts as current (0) and
 				// needs no file removal.
-				return 0;
+				return ChangeIni.CST_AFTER_1A2;
 			}
 
 		}

@@ -28,7 +28,7 @@ namespace CnvDat {
 			switch(iint_Version) {
 
 				//----- 初期版 -----
-				case 1:
+				case ChangeIni.CST_BEFORE_1A2:
 					//----- 旧ツール修正ﾀﾞｲｱﾛｸﾞﾌｧｲﾙ削除 -----
 					//処理継続判定のためTryで囲む
 					try {

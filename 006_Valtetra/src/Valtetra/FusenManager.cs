@@ -145,7 +145,7 @@ namespace Valtetra
 
 			// 付箋紙クラスへの参照(出力するファイルを保管するフォルダの有無を確認する)。
 			DirectoryInfo di = new DirectoryInfo(IniValtetra.DataPath);
-			// The data folder is created before Clasiffy so that new and restored note files have
+			// The data folder is created before Classify so that new and restored note files have
 			// a place to live.
 			if(!di.Exists)
 			{
@@ -159,7 +159,7 @@ namespace Valtetra
 			// 付箋紙から取り扱われるクラスの再生成(iniファイルの付箋紙情報Sectionに記載された情報をいとに)
 			try
 			{
-				Clasiffy();
+				Classify();
 			}
 			catch(UnauthorizedAccessException UAE)
 			{
@@ -212,13 +212,13 @@ namespace Valtetra
 
 
 			// 作成に失敗しても起動時の読み込みがこの番号で止まらないよう、先に欠番(2)として記載する。
-			InsertFusenKey(Key, "mf" + Key + ".ift", 2);
+			InsertFusenKey(Key, "mf" + Key + ".ift", ValtetraIni.CST_STATUS_DELETE);
 
 			// 新規の付箋紙生成開始。
 			try
 			{
 				// INIファイルへ記載のために必要なKey・付箋の情報を付箋の管理情報へ登録する拡張Sectionへ渡す。
-				InsertFusenKey(Key, MakeShow(1, Key, string.Empty, istr_Text), 0);
+				InsertFusenKey(Key, MakeShow(1, Key, string.Empty, istr_Text), ValtetraIni.CST_STATUS_SHOW);
 			}
 			catch(UnauthorizedAccessException UAE)
 			{
@@ -271,7 +271,7 @@ namespace Valtetra
 
 			// 再度生成の際に取扱うことができるようにINIファイルには状態バイナリを捨てるモードとして記載する。
 			//
-			InsertFusenKey(MO.Fusenshi.Key, MO.Fusenshi.FilePathName, 2);
+			InsertFusenKey(MO.Fusenshi.Key, MO.Fusenshi.FilePathName, ValtetraIni.CST_STATUS_DELETE);
 
 			// 付箋紙情報及びクラスをDeleteに移動(Hide側からは取扱わず、Manager側もHide端末を非表示とする。)。
 			HideManager.RemoveManager(MO.Fusenshi.Key);
@@ -303,7 +303,7 @@ namespace Valtetra
 			MO.Fusenshi.Show();
 
 			// iniファイルへ再度記載。
-			InsertFusenKey(MO.Fusenshi.Key, MO.Fusenshi.FilePathName, 0);
+			InsertFusenKey(MO.Fusenshi.Key, MO.Fusenshi.FilePathName, ValtetraIni.CST_STATUS_SHOW);
 			
 			// Manager側には表示のみが記録されるようにする。
 			HideManager.RemoveManager(MO.Fusenshi.Key);
@@ -317,7 +317,7 @@ namespace Valtetra
 		//
 		// 前提：アプリケーションのオブジェクトはアプリケーション切替用Notify(タスクトレイ)で引渡される参照値からアクセスする。
 		//=====================================================================
-		private void Clasiffy()
+		private void Classify()
 		{
 			// Keys are scanned in order from 0001 upward. The scan stops at the first key whose
 			// FileName is missing, so anything after a gap is not loaded.
@@ -329,7 +329,7 @@ namespace Valtetra
 
 			// 文字列整形。
 			IniValtetra.ReadFusenSection(Key);
-			while(!(IniValtetra.FusenFile.Equals("Nothing")))
+			while(!(IniValtetra.FusenFile.Equals(ValtetraIni.CST_STRING_NOTHING)))
 			{
 				// ファイルが所在するフォルダを指定するための準備。
 				Loc = IniValtetra.DataPath + "\\" + IniValtetra.FusenFile;
@@ -341,10 +341,10 @@ namespace Valtetra
 					// missing Delete entry, becomes a free slot.
 					switch(IniValtetra.FusenStatus)
 					{
-						case 0:
+						case ValtetraIni.CST_STATUS_SHOW:
 							MakeShow(0, Key, Loc, string.Empty);	// 付箋紙表示オブジェクトを作成。
 							break;
-						case 1:
+						case ValtetraIni.CST_STATUS_HIDE:
 							MakeHide(   Key, Loc);	// 付箋紙非表示オブジェクトを作成。
 							break;
 						default:
@@ -631,7 +631,7 @@ namespace Valtetra
 			// A clone always takes a new counter number and never reuses a free slot from Delete.
 			string key = Int2Str4ColumnZ(FusenCount);
 			// 複製に失敗しても起動時の読み込みがこの番号で止まらないよう、先に欠番(2)として記載する。
-			InsertFusenKey(key, "mf" + key + ".ift", 2);
+			InsertFusenKey(key, "mf" + key + ".ift", ValtetraIni.CST_STATUS_DELETE);
 			
 			// 複製開始。
 			try
@@ -641,7 +641,7 @@ namespace Valtetra
 				FusenForm Form = ((FusenMenu)((MenuItem)sender).Parent).ParentForm;
 
 				// INIファイルへ記載のために必要なKey・付箋の情報を付箋の管理情報へ登録する拡張Sectionへ渡す。
-				InsertFusenKey(key, MakeShow(2, key, Form.FilePathName, string.Empty), 0);
+				InsertFusenKey(key, MakeShow(2, key, Form.FilePathName, string.Empty), ValtetraIni.CST_STATUS_SHOW);
 			}
 			catch(UnauthorizedAccessException UAE)
 			{
@@ -677,7 +677,7 @@ namespace Valtetra
 			}
 
 			// Status 1 in the INI makes the note load hidden on the next start.
-			InsertFusenKey(MO.Fusenshi.Key, MO.Fusenshi.FilePathName, 1);
+			InsertFusenKey(MO.Fusenshi.Key, MO.Fusenshi.FilePathName, ValtetraIni.CST_STATUS_HIDE);
 
 			// 付箋紙を不可視にする。Show側は破棄。
 			// ==>スレッドの終了を用意する。
@@ -704,7 +704,7 @@ namespace Valtetra
 				// 「付箋紙を全て隠す」動作を実行。数だけ反復。
 				while(enu.MoveNext())
 				{
-					((Form)ShowManager.GetObject((string)enu.Current).Fusenshi).Hide();
+					ShowManager.GetObject((string)enu.Current).Fusenshi.Hide();
 				}
 
 			// 文言を「付箋紙を表示」に変更。
@@ -715,7 +715,7 @@ namespace Valtetra
 				// 「付箋紙を表示」動作を実行。数だけ反復。
 				while(enu.MoveNext())
 				{
-					((Form)ShowManager.GetObject((string)enu.Current).Fusenshi).Show();
+					ShowManager.GetObject((string)enu.Current).Fusenshi.Show();
 				}
 
 			// 文言を「付箋紙を隠す」に変更。

@@ -381,11 +381,11 @@ namespace Valtetra
 			if (ini_Valtetra.BackColor.Equals(Color.Empty)) ini_Valtetra.BackColor = frm.BackGroundColor;           // 付箋紙背景色優先順位情報に一時情報から取得
 			// -1 marks a position that was never set; other values, even out-of-range ones, are
 			// kept as they are.
-			if ((ini_Valtetra.Position == -1)) ini_Valtetra.Position = frm.Position;                                // 付箋紙新規表示位置に一時情報から取得
+			if ((ini_Valtetra.Position == ValtetraIni.CST_INT_NOTHING)) ini_Valtetra.Position = frm.Position;                                // 付箋紙新規表示位置に一時情報から取得
 			if ((ini_Valtetra.FontInfo == null)) ini_Valtetra.FontInfo = frm.FontInfo;                              // 付箋表示書体に一時情報から取得
 			if ((ini_Valtetra.FontColor.Equals(Color.Empty))) ini_Valtetra.FontColor = frm.FontColor;               // 付箋表示書体色に一時情報から取得
 			// -1 marks an unset note counter, which starts from 0.
-			if ((ini_Valtetra.FusenCount == -1)) ini_Valtetra.FusenCount = 0;                                       // 付箋紙用識別番号に０取得
+			if ((ini_Valtetra.FusenCount == ValtetraIni.CST_INT_NOTHING)) ini_Valtetra.FusenCount = 0;                                       // 付箋紙用識別番号に０取得
 			// Set after the missing values are filled in, so the setup counts as present from here
 			// on.
 			ini_Valtetra.FileFound = true;                                // ファイル有無状態に有と取得

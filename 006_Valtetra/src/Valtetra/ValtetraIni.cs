@@ -34,7 +34,7 @@ namespace Valtetra
 		public const int CST_STATUS_SHOW=0;			// 前のバージョンと値Showとを切って取り扱うバージョン1.3以降のために、
 		/// <summary>
 		/// These values are stored in each Item section's Delete key and are matched as 0, 1 and 2
-		/// in FusenManager.Clasiffy.
+		/// in FusenManager.Classify.
 		/// </summary>
 		public const int CST_STATUS_HIDE=1;			// ここと付箋紙本体のCST_STATUS_*とは一致させておくこと。
 		public const int CST_STATUS_DELETE=2;
@@ -134,7 +134,7 @@ namespace Valtetra
 			set{
 				// For a colour with no known name, Color.Name is its ARGB value in hex. The getter
 				// sends that hex form through KnownName.
-				GSTR_opt_BackColor=((Color)value).Name;	// Name:Colorから名称を取り出し、IniInfo内で格納する。
+				GSTR_opt_BackColor=value.Name;	// Name:Colorから名称を取り出し、IniInfo内で格納する。
 				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"WindowColor",GSTR_opt_BackColor);
 				}
 			get{
@@ -188,7 +188,7 @@ namespace Valtetra
 				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"FontStyle",GINT_opt_FontStyle.ToString());
 				GINT_opt_FontUnit = (int)value.Unit;		// FontInfo.Unitを整数値変換して保管
 				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"FontUnit",GINT_opt_FontUnit.ToString());
-				GBYT_opt_FontGDI  = (byte)value.GdiCharSet;	// FontInfo.GdiChatSetを整数値変換して保管
+				GBYT_opt_FontGDI  = value.GdiCharSet;	// FontInfo.GdiChatSetを整数値変換して保管
 				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"FontGDI",GBYT_opt_FontGDI.ToString());
 			}
 
@@ -196,9 +196,9 @@ namespace Valtetra
 			{
 				// INIにある値の中身とインスタンス変数側いずれかが存在しない場合は、nullを返却する。
 				if(		GSTR_opt_FontName.Equals(CST_STRING_NOTHING)
-					|| -1==GFLT_opt_FontSize
-					|| -1==GINT_opt_FontStyle
-					|| -1==GINT_opt_FontUnit
+					|| CST_INT_NOTHING==GFLT_opt_FontSize
+					|| CST_INT_NOTHING==GINT_opt_FontStyle
+					|| CST_INT_NOTHING==GINT_opt_FontUnit
 					|| CST_BYTE_NOTHING==GBYT_opt_FontGDI )
 				{
 					return null;
@@ -216,7 +216,7 @@ namespace Valtetra
 		public Color FontColor
 		{
 			set{
-				GSTR_opt_FontColor=((Color)value).Name;		// Name:Colorから名称を取り出し、IniInfo内で格納する。
+				GSTR_opt_FontColor=value.Name;		// Name:Colorから名称を取り出し、IniInfo内で格納する。
 				GINI_Valtetra.SetIniData(CST_SECTION_OPTION,"FontColor",GSTR_opt_FontColor);
 				}
 			get{
@@ -388,7 +388,7 @@ namespace Valtetra
 
             // Parses FontSize with a dot as the decimal separator whatever the machine's locale
             // is.
-            NumberFormatInfo dtf = new CultureInfo("en-us", false).NumberFormat;   // プロパティ経路。
+            NumberFormatInfo nfi = new CultureInfo("en-us", false).NumberFormat;   // プロパティ経路。
 
             GSTR_opt_BackColor  = GINI_Valtetra.GetIniData(CST_SECTION_OPTION, "WindowColor");
 
@@ -403,11 +403,11 @@ namespace Valtetra
             GSTR_opt_FontName   = GINI_Valtetra.GetIniData(CST_SECTION_OPTION, "FontName");
 
             // Initial Value.
-            GFLT_opt_FontSize = -1;
+            GFLT_opt_FontSize = CST_INT_NOTHING;
             STR_FontSize        = GINI_Valtetra.GetIniData(CST_SECTION_OPTION, "FontSize");
             if (!STR_FontSize.Equals(CST_STRING_NOTHING))
             {
-                GFLT_opt_FontSize   = Convert.ToSingle(STR_FontSize, dtf);
+                GFLT_opt_FontSize   = Convert.ToSingle(STR_FontSize, nfi);
             }
 
             // Initial Value.
