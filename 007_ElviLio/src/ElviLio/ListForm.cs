@@ -25,7 +25,7 @@ namespace ElviLio
 		private System.Windows.Forms.GroupBox		groupBox1;
 		private System.Windows.Forms.TextBox		GTXB_Text;
 		private System.Windows.Forms.Button			GBTN_Insert;
-		private System.Windows.Forms.Button			GBTN_Calcel;
+		private System.Windows.Forms.Button			GBTN_Cancel;
 		private System.Windows.Forms.RadioButton	GRBN_PositionHere;
 		private System.Windows.Forms.RadioButton	GRBN_PositionInsert;
 		private System.Windows.Forms.ListView		GLVW_Fusenshi;
@@ -75,7 +75,7 @@ namespace ElviLio
 		private void InitializeComponent(){
 			this.GTXB_Text = new System.Windows.Forms.TextBox();
 			this.GBTN_Insert = new System.Windows.Forms.Button();
-			this.GBTN_Calcel = new System.Windows.Forms.Button();
+			this.GBTN_Cancel = new System.Windows.Forms.Button();
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
 			this.GRBN_PositionHere = new System.Windows.Forms.RadioButton();
 			this.GRBN_PositionInsert = new System.Windows.Forms.RadioButton();
@@ -110,15 +110,15 @@ namespace ElviLio
 			this.GBTN_Insert.TabIndex = 4;
 			this.GBTN_Insert.Text = "挿入";
 			// 
-			// GBTN_Calcel
+			// GBTN_Cancel
 			// 
-			this.GBTN_Calcel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.GBTN_Calcel.Location = new System.Drawing.Point(280, 312);
-			this.GBTN_Calcel.Name = "GBTN_Calcel";
-			this.GBTN_Calcel.Size = new System.Drawing.Size(104, 23);
-			this.GBTN_Calcel.TabIndex = 6;
-			this.GBTN_Calcel.Text = "キャンセル";
-			this.GBTN_Calcel.Click += new System.EventHandler(this.Click_CancelBtn);
+			this.GBTN_Cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.GBTN_Cancel.Location = new System.Drawing.Point(280, 312);
+			this.GBTN_Cancel.Name = "GBTN_Cancel";
+			this.GBTN_Cancel.Size = new System.Drawing.Size(104, 23);
+			this.GBTN_Cancel.TabIndex = 6;
+			this.GBTN_Cancel.Text = "キャンセル";
+			this.GBTN_Cancel.Click += new System.EventHandler(this.Click_CancelBtn);
 			// 
 			// groupBox1
 			// 
@@ -187,7 +187,7 @@ namespace ElviLio
 			this.ClientSize = new System.Drawing.Size(394, 343);
 			this.Controls.Add(this.GLVW_Fusenshi);
 			this.Controls.Add(this.groupBox1);
-			this.Controls.Add(this.GBTN_Calcel);
+			this.Controls.Add(this.GBTN_Cancel);
 			this.Controls.Add(this.GBTN_Insert);
 			this.Controls.Add(this.GTXB_Text);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -206,7 +206,7 @@ namespace ElviLio
 		/// <summary>
 		/// プロパティ：挿入時の挿入位置選択指定
 		/// </summary>
-		public int SelectRaidio
+		public int SelectRadio
 		{
 			get
 			{
@@ -299,11 +299,11 @@ namespace ElviLio
 					GHAS_FusenMan.Add( Path.GetFileNameWithoutExtension( istr_file ), WIFT_FusenText );
 					// The order must follow the columns added in InitializeComponent: file, title,
 					// then text.
-					String[] str_tmpa = {
+					String[] str_Items = {
 											Path.GetFileNameWithoutExtension( istr_file ),
 											WIFT_FusenText.Title, WIFT_FusenText.Text
 										};
-					WLVI_LVI = new ListViewItem( str_tmpa );
+					WLVI_LVI = new ListViewItem( str_Items );
 					// リストビューに項目追加
 					GLVW_Fusenshi.Items.Add( WLVI_LVI );
 				}
@@ -338,7 +338,7 @@ namespace ElviLio
 			// Item positions in the list view match positions in GSTR_Files because MakeList adds
 			// one item per file in array order. Column reordering moves columns, not items, so the
 			// index lookup below still holds.
-			String			tmpa;
+			String			str_Key;
 			IniFusenText	WIFT_FusenText;
 			// 項目選択が、ゼロならば、テキストクリアして終了
 			if( 0 >= GLVW_Fusenshi.SelectedIndices.Count )
@@ -351,9 +351,9 @@ namespace ElviLio
 				return;
 			}
 			// 選択インデックスからファイル名整形
-			tmpa = Path.GetFileNameWithoutExtension( GSTR_Files[ GLVW_Fusenshi.SelectedIndices[0] ] );
+			str_Key = Path.GetFileNameWithoutExtension( GSTR_Files[ GLVW_Fusenshi.SelectedIndices[0] ] );
 			// ファイル名から、管理テーブル入力したクラス取得
-			WIFT_FusenText = (IniFusenText)GHAS_FusenMan[tmpa];
+			WIFT_FusenText = (IniFusenText)GHAS_FusenMan[str_Key];
 			// 本文テキスト設定
 			GTXB_Text.Text = WIFT_FusenText.Text;
 			// 挿入指示有効

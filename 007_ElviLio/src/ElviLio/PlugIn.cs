@@ -275,11 +275,11 @@ namespace ElviLio
         {
             // Host menus are found by their exact Japanese display text, so renaming a host menu
             // silently disables the matching step here.
-            foreach(MenuItem FirrstMenuItem in MenuMain.MenuItems)
+            foreach(MenuItem FirstMenuItem in MenuMain.MenuItems)
             {
-                if(FirrstMenuItem.Text.Equals("ファイル(F)"))
+                if(FirstMenuItem.Text.Equals("ファイル(F)"))
                 {
-                    foreach(MenuItem FileMenuItem in FirrstMenuItem.MenuItems)
+                    foreach(MenuItem FileMenuItem in FirstMenuItem.MenuItems)
                     {
                         // New mode disables the host's new, open, overwrite-save and save-as
                         // items, so the text can only be saved through the plugin.
@@ -309,11 +309,11 @@ namespace ElviLio
                     // for it.
                     continue;
                 }
-                if(FirrstMenuItem.Text.Equals("追加機能(A)"))
+                if(FirstMenuItem.Text.Equals("追加機能(A)"))
                 {
                     // Attaches the plugin's own menu item (which contains Read and Save) under the
                     // host's add-on menu.
-                    FirrstMenuItem.MenuItems.Add(GFRM_Menu.FusenMenu);
+                    FirstMenuItem.MenuItems.Add(GFRM_Menu.FusenMenu);
                 }
             }
             if(GSTR_ExecMode.Equals(CST_NEW))
@@ -338,11 +338,11 @@ namespace ElviLio
             // GFRM_Menu; without them only the toolbar is restored.
             if(null != GMNU_Main && null != GFRM_Menu)
             {
-                foreach(MenuItem FirrstMenuItem in GMNU_Main.MenuItems)
+                foreach(MenuItem FirstMenuItem in GMNU_Main.MenuItems)
                 {
-                    if(FirrstMenuItem.Text.Equals("ファイル(F)"))
+                    if(FirstMenuItem.Text.Equals("ファイル(F)"))
                     {
-                        foreach(MenuItem FileMenuItem in FirrstMenuItem.MenuItems)
+                        foreach(MenuItem FileMenuItem in FirstMenuItem.MenuItems)
                         {
                             if(GSTR_ExecMode.Equals(CST_NEW))
                             {
@@ -368,9 +368,9 @@ namespace ElviLio
                         }
                         continue;
                     }
-                    if(FirrstMenuItem.Text.Equals("追加機能(A)"))
+                    if(FirstMenuItem.Text.Equals("追加機能(A)"))
                     {
-                        FirrstMenuItem.MenuItems.Remove(GFRM_Menu.FusenMenu);
+                        FirstMenuItem.MenuItems.Remove(GFRM_Menu.FusenMenu);
                     }
                 }
             }
@@ -654,9 +654,9 @@ namespace ElviLio
         {
             if(0 < GFRM_FusenList.ReadText.Length)
             {
-                // A value of 1 selects click-position insertion: the list is hidden and the
+                // CST_USER_POINT selects click-position insertion: the list is hidden and the
                 // insertion waits for the next mouse-up in the editor.
-                if(1 == GFRM_FusenList.SelectRaidio)                //挿入位置指定
+                if(ListForm.CST_USER_POINT == GFRM_FusenList.SelectRadio)                //挿入位置指定
                 {
                     GFRM_FusenList.Hide();
                     // The MouseUp handler detaches itself after it fires once, so one click
