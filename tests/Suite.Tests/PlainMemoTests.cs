@@ -391,7 +391,7 @@ namespace Suite.Tests
 				Menu(e, "GEMN_Paste");
 				Assert.Equal(" worldhello", box.Text);
 				Assert.True(Gui.Field<EditMenu>(e, "GEMN_UnDo").Enabled);
-				Gui.Click(e, "GMNI_AllSlect");
+				Gui.Click(e, "GMNI_AllSelect");
 				Assert.Equal(box.TextLength, box.SelectionLength);
 				Assert.True(Gui.Field<MenuItem>(e, "GMNI_Delete").Enabled);
 				box.Select(0, 1);
@@ -550,7 +550,7 @@ namespace Suite.Tests
 				box.Select(0, 2);
 				Gui.Call(e, "ToolBarExec", e, new ToolBarButtonClickEventArgs(Gui.Field<ToolBarButton>(e, "GTBB_Copy")));
 				box.Select(3, 0);
-				Gui.Call(e, "ToolBarExec", e, new ToolBarButtonClickEventArgs(Gui.Field<ToolBarButton>(e, "GTBB_Past")));
+				Gui.Call(e, "ToolBarExec", e, new ToolBarButtonClickEventArgs(Gui.Field<ToolBarButton>(e, "GTBB_Paste")));
 				Assert.Equal("abcab", box.Text);
 				Assert.Single(Gui.TakeEditors(() => Gui.Call(e, "ToolBarExec", e, new ToolBarButtonClickEventArgs(Gui.Field<ToolBarButton>(e, "GTBB_New")))));
 				Gui.Answer(Gui.Message(DialogResult.No));

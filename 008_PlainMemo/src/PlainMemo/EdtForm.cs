@@ -54,7 +54,7 @@ namespace PlainMemo
 		private MenuItem GMNI_Find;
 		private MenuItem GMNI_NextFind;
 		private MenuItem GMNI_Replace;
-		private MenuItem GMNI_AllSlect;
+		private MenuItem GMNI_AllSelect;
 		private MenuItem GMNI_DateTime;
 		private MenuItem GMNI_ToolMain;
 		private MenuItem GMNI_RTurn;
@@ -69,7 +69,7 @@ namespace PlainMemo
 		private ToolBarButton GTBB_Print;
 		private ToolBarButton GTBB_Cut;
 		private ToolBarButton GTBB_Copy;
-		private ToolBarButton GTBB_Past;
+		private ToolBarButton GTBB_Paste;
 		private ToolBarButton GTBB_UnDo;
 		private ImageList GIML_Icon;
 		private OpenFileDialog GDLG_OpenFile;
@@ -185,7 +185,7 @@ namespace PlainMemo
 			this.GMNI_NextFind = new System.Windows.Forms.MenuItem();
 			this.GMNI_Replace = new System.Windows.Forms.MenuItem();
 			this.menuItem28 = new System.Windows.Forms.MenuItem();
-			this.GMNI_AllSlect = new System.Windows.Forms.MenuItem();
+			this.GMNI_AllSelect = new System.Windows.Forms.MenuItem();
 			this.menuItem35 = new System.Windows.Forms.MenuItem();
 			this.GMNI_DateTime = new System.Windows.Forms.MenuItem();
 			this.GTLB_Main = new System.Windows.Forms.ToolBar();
@@ -197,7 +197,7 @@ namespace PlainMemo
 			this.toolBarButton10 = new System.Windows.Forms.ToolBarButton();
 			this.GTBB_Cut = new System.Windows.Forms.ToolBarButton();
 			this.GTBB_Copy = new System.Windows.Forms.ToolBarButton();
-			this.GTBB_Past = new System.Windows.Forms.ToolBarButton();
+			this.GTBB_Paste = new System.Windows.Forms.ToolBarButton();
 			this.toolBarButton11 = new System.Windows.Forms.ToolBarButton();
 			this.GTBB_UnDo = new System.Windows.Forms.ToolBarButton();
 			this.GIML_Icon = new System.Windows.Forms.ImageList(this.components);
@@ -366,12 +366,12 @@ namespace PlainMemo
 			this.menuItem28.Index = -1;
 			this.menuItem28.Text = "-";
 			// 
-			// GMNI_AllSlect
+			// GMNI_AllSelect
 			// 
-			this.GMNI_AllSlect.Index = -1;
-			this.GMNI_AllSlect.Shortcut = System.Windows.Forms.Shortcut.CtrlA;
-			this.GMNI_AllSlect.Text = "すべてを選択(A)";
-			this.GMNI_AllSlect.Click += new System.EventHandler(this.Click_SelectAllMenu);
+			this.GMNI_AllSelect.Index = -1;
+			this.GMNI_AllSelect.Shortcut = System.Windows.Forms.Shortcut.CtrlA;
+			this.GMNI_AllSelect.Text = "すべてを選択(A)";
+			this.GMNI_AllSelect.Click += new System.EventHandler(this.Click_SelectAllMenu);
 			// 
 			// menuItem35
 			// 
@@ -396,7 +396,7 @@ namespace PlainMemo
 																						 this.toolBarButton10,
 																						 this.GTBB_Cut,
 																						 this.GTBB_Copy,
-																						 this.GTBB_Past,
+																						 this.GTBB_Paste,
 																						 this.toolBarButton11,
 																						 this.GTBB_UnDo});
 			this.GTLB_Main.DropDownArrows = true;
@@ -450,11 +450,11 @@ namespace PlainMemo
 			this.GTBB_Copy.ImageIndex = 6;
 			this.GTBB_Copy.ToolTipText = "コピー";
 			// 
-			// GTBB_Past
+			// GTBB_Paste
 			// 
-			this.GTBB_Past.Enabled = false;
-			this.GTBB_Past.ImageIndex = 8;
-			this.GTBB_Past.ToolTipText = "貼り付け";
+			this.GTBB_Paste.Enabled = false;
+			this.GTBB_Paste.ImageIndex = 8;
+			this.GTBB_Paste.ToolTipText = "貼り付け";
 			// 
 			// toolBarButton11
 			// 
@@ -860,7 +860,7 @@ namespace PlainMemo
 														this.GMNI_NextFind,
 														this.GMNI_Replace,
 														this.menuItem28,
-														this.GMNI_AllSlect,
+														this.GMNI_AllSelect,
 														this.menuItem35,
 														this.GMNI_DateTime  
 													});
@@ -1312,7 +1312,7 @@ namespace PlainMemo
 				GTXB_Edit.Copy();
 				// 操作制御
 				GEMN_Paste.Enabled = true;
-				GTBB_Past.Enabled = true;
+				GTBB_Paste.Enabled = true;
 			}
 		}
 		/// <summary>
@@ -1327,7 +1327,7 @@ namespace PlainMemo
 				GTXB_Edit.Cut();
 				// 操作制御（切り取りができたら張り付け可能）
 				GEMN_Paste.Enabled = true;
-				GTBB_Past.Enabled = true;
+				GTBB_Paste.Enabled = true;
 			}
 		}
 		/// <summary>

@@ -39,8 +39,8 @@ namespace PlainMemo
             // Setting the text raises TextChanged, which brings the find-next button in line with
             // the current text.
             this.TargetText = string.Empty;
-            // Any value other than 0 selects "down", so 1 here makes downward search the default.
-            this.ChoiceRadioBtn = 1;
+            // Any value other than CST_TOUP selects "down", so downward search is the default.
+            this.ChoiceRadioBtn = FindReplaceText.CST_TODOWN;
         }
 
         /// <summary>
@@ -174,18 +174,18 @@ namespace PlainMemo
         {
             get
             {
-                // 0 means up and 1 means down; only these two values are ever returned, because
-                // the radio buttons in the group are mutually exclusive.
+                // Only CST_TOUP and CST_TODOWN are ever returned, because the radio buttons in the
+                // group are mutually exclusive.
                 if (this.GRDB_ToUp.Checked)
                 {
-                    return 0;
+                    return FindReplaceText.CST_TOUP;
                 }
 
-                return 1;
+                return FindReplaceText.CST_TODOWN;
             }
             set
             {
-                if (value == 0)
+                if (value == FindReplaceText.CST_TOUP)
                 {
                     this.GRDB_ToUp.Checked = true;
                 }

@@ -39,7 +39,7 @@ namespace PlainMemo
 		/// The direction always comes from the find dialog, even when the replace dialog is the one
 		/// in use.
 		/// </summary>
-		private int FindChoiceRaido
+		private int FindChoiceRadio
 		{
 			get{return GFRM_Find.ChoiceRadioBtn;}
 			set{GFRM_Find.ChoiceRadioBtn = value;}
@@ -60,7 +60,7 @@ namespace PlainMemo
 			GBOL_FindReplace = true;
 			GFRM_Find = new FindForm();
 			this.TargetText = string.Empty;
-			this.FindChoiceRaido = CST_TODOWN;
+			this.FindChoiceRadio = CST_TODOWN;
 			GFRM_Find.GBTN_Next.Click += new EventHandler(this.FindNext);
 			// The flag is flipped so that the second TargetText assignment reaches the replace
 			// dialog. It ends false until a Show method sets it.
@@ -116,7 +116,7 @@ namespace PlainMemo
 		{
 			// 末尾からは下へは探せない（上へはTopSrchWordが判断する）
 			if(0 >= GTXB_Parent.TextLength
-					|| (CST_TODOWN == FindChoiceRaido && GTXB_Parent.SelectionStart >= GTXB_Parent.TextLength)){
+					|| (CST_TODOWN == FindChoiceRadio && GTXB_Parent.SelectionStart >= GTXB_Parent.TextLength)){
 				MessageBox.Show("\"" + TargetText + "\"が見つかりません。", "検索"
 								, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return false;
@@ -128,7 +128,7 @@ namespace PlainMemo
 		{
 			int li_Pos;
 
-			if(CST_TOUP == FindChoiceRaido){
+			if(CST_TOUP == FindChoiceRadio){
 				if(-1 == TopSrchWord(GTXB_Parent.SelectionStart, 0)){
 					MessageBox.Show("\"" + TargetText + "\"が見つかりません。"
 									, "検索", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -422,7 +422,7 @@ namespace PlainMemo
 			GINT_opt_FontUnit = ReadIntEntry(CST_SECTION_OPTION, CST_ENTRY_FONTUNIT);
 			GBYT_opt_FontGDI = CST_EMPTY_BYTE;
 			if(CST_EMPTY_STRING != (lstr_Data = GRIN_IniFile.GetIniData(CST_SECTION_OPTION, CST_ENTRY_FONTGDI))){
-				GBYT_opt_FontGDI = (byte)Convert.ToByte(lstr_Data);
+				GBYT_opt_FontGDI = Convert.ToByte(lstr_Data);
 			}
 			GSTR_opt_FontColor = GRIN_IniFile.GetIniData(CST_SECTION_OPTION, CST_ENTRY_FONTCOLOR);
 		}
@@ -455,12 +455,11 @@ namespace PlainMemo
 			string lstr_Data;
 			//
 			lstr_Data = GRIN_IniFile.GetIniData(istr_Section, istr_Entry);
-			// A missing entry gives -1, the same value as CST_EMPTY_INT. Non-numeric text throws
-			// FormatException.
+			// A missing entry gives CST_EMPTY_INT. Non-numeric text throws FormatException.
 			if(!lstr_Data.Equals(CST_EMPTY_STRING)){
 				return Convert.ToInt32(lstr_Data);
 			}
-			return -1;
+			return CST_EMPTY_INT;
 		}
 	}
 }

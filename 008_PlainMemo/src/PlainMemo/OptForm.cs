@@ -234,7 +234,7 @@ namespace PlainMemo
 			}
 
 			//EXEの場所をデフォルト値を定義
-			if(mit_Info.ToolPath.Equals("Nothing"))
+			if(mit_Info.ToolPath.Equals(MemoInit.CST_EMPTY_STRING))
 			{
 				mit_Info.ToolPath = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
 			}
