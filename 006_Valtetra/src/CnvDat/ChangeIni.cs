@@ -61,24 +61,24 @@ namespace CnvDat
 		// v1.3セクション"Item000～"削除用。
 		private string MakeKey(int iint_Number)
 		{
-			int Nol;
-			string Num = "000";		// 初期化。
+			int Base;
+			string Zeros = "000";		// 初期化。
 
 			// Example results: 5 gives "0005", 42 gives "0042", 123 gives "0123". Numbers of 10000
 			// and above come out with no leading zeros.
-			for(Nol=10; 1000>=Nol;Nol*=10)
+			for(Base=10; 1000>=Base;Base*=10)
 			{
-				if(1<=(iint_Number/Nol))
+				if(1<=(iint_Number/Base))
 				{
-					Num=Num.Substring(0,Num.Length-1);	// "000"とすることで、最後の値に応じて所要の値を返却する。
+					Zeros=Zeros.Substring(0,Zeros.Length-1);	// "000"とすることで、最後の値に応じて所要の値を返却する。
 				}
-				else if(10==Nol)
+				else if(10==Base)
 				{
 					break;
 				}
 			}
 
-			return Num+iint_Number.ToString();
+			return Zeros+iint_Number.ToString();
 		}
 	}
 }

@@ -381,23 +381,23 @@ namespace Valtetra
 		//=========================================
 		private string Int2Str4ColumnZ(int iint_Number)
 		{
-			int Nol;
-			string Num="000";		// 初期化。
+			int Base;
+			string Zeros="000";		// 初期化。
 
 			// Produces four digits for 1–9999. For example, 7 gives "0007" and 250 gives "0250".
-			for(Nol=10; 1000>=Nol;Nol*=10)
+			for(Base=10; 1000>=Base;Base*=10)
 			{
-				if(1<=(iint_Number/Nol))
+				if(1<=(iint_Number/Base))
 				{
-					Num=Num.Substring(0,Num.Length-1);	// "000"とすることで、最後の値に応じて所要の値を返却する。
+					Zeros=Zeros.Substring(0,Zeros.Length-1);	// "000"とすることで、最後の値に応じて所要の値を返却する。
 				}
-				else if(10==Nol)
+				else if(10==Base)
 				{
 					break;
 				}
 			}
 
-			return Num+iint_Number.ToString();
+			return Zeros+iint_Number.ToString();
 		}
 
 		//===============================================================================
